@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class StoreItem : MonoBehaviour
+{
+	public StoreController control;
+	public ShopRoller shop;
+	public int num;
+	
+	float time;
+	
+	void OnTouchDown()
+	{
+		time = Time.time;
+		shop.OnTouchDown();
+	}
+	
+	void OnTouchUp()
+	{
+		shop.OnTouchUp();
+		if(Time.time-time < 0.15f)
+		{
+			control.PurchaseItem(num);
+		}
+	}
+	
+	void OnTouchDrag()
+	{
+		shop.OnTouchDrag();
+	}
+}

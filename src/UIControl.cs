@@ -1,0 +1,128 @@
+using UnityEngine;
+
+public class UIControl : MonoBehaviour
+{
+	public void Init(MatchInfo matchInfo)
+	{
+		this.matchStatus.SetNations(matchInfo.player, matchInfo.opponent);
+		if (matchInfo.IsTraining())
+		{
+			this.trainingSwap.SetActive(true);
+			this.matchStatus.gameObject.SetActive(false);
+		}
+		else
+		{
+			this.trainingSwap.SetActive(false);
+		}
+	}
+
+	public void TurnResult(bool player, int roundNum, bool goal)
+	{
+		this.matchStatus.TurnResult(player, roundNum, goal);
+	}
+
+	public void ShowMatchResults(MatchInfo matchInfo, bool showPlayAgain)
+	{
+		this.Toggle(false);
+		this.resultsPane.ShowResults(matchInfo, showPlayAgain);
+	}
+
+	public void StartExtraRound()
+	{
+		this.matchStatus.StartExtraRound();
+	}
+
+	public void Toggle(bool e)
+	{
+		// In training, the match status stays hidden even when the UI is on.
+		this.matchStatus.gameObject.SetActive(e && !this.trainingSwap.activeSelf);
+		this.menuButton.SetActive(e);
+		this.swipeCanvas.SetActive(e);
+	}
+
+	public void Reset()
+	{
+		this.resultsPane.gameObject.SetActive(false);
+		this.matchStatus.Reset();
+		this.Toggle(false);
+	}
+
+	public void ShowSlider(string text, float t, float d)
+	{
+		this.slider.Slide(text, t, d);
+	}
+
+	public void ToggleLoading(bool on)
+	{
+		this.loadingOverlay.SetActive(on);
+	}
+
+	private void QuitToMainAction()
+	{
+		this.control.LeaveMatch();
+	}
+
+	public void ShowMenuAction()
+	{
+		// timeScale 0 freezes scaled-time tweens and waits until HideMenuAction sets it back to 1.
+		Time.timeScale = 0f;
+		this.menu.SetActive(true);
+	}
+
+	private void HideMenuAction()
+	{
+		Time.timeScale = 1f;
+		this.menu.SetActive(false);
+	}
+
+	private void RestartMatchAction()
+	{
+		this.control.RestartMatch();
+	}
+
+	private void LeaveGameAction()
+	{
+		this.control.LeaveMatch();
+	}
+
+	private void SwapSidesAction()
+	{
+		this.control.SwapRolesAndRestart();
+	}
+
+	public void TimeoutTick(int count)
+	{
+		this.timeoutTimer.Tick(count);
+	}
+
+	public void TimeoutHide()
+	{
+		this.timeoutTimer.Toggle(false);
+	}
+
+	public GameControllerPenalty control;
+
+	public GameObject loadingOverlay;
+
+	public GameObject menu;
+
+	public GameObject menuButton;
+
+	public GameObject swipeCanvas;
+
+	public GameObject trainingSwap;
+
+	public SwipeController swipeControl;
+
+	public OverlaySlider slider;
+
+	public MatchStatus matchStatus;
+
+	public ResultsPane resultsPane;
+
+	public ShotResultPopup shotResultPopup;
+
+	public GameObject adLoaderObj;
+
+	public TimeoutTimer timeoutTimer;
+}
