@@ -288,6 +288,7 @@ public class AchievementsController : MonoBehaviour
 		// Saves right away, so every group is written to PlayerPrefs on each unlock.
 		ap.isUnlocked = achievement.IsUnlocked = true;
 		SaveAchievements();
+		ap.StartInScene();
 	}
 	
 	/// <summary>

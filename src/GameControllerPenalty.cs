@@ -1,6 +1,5 @@
 using System.Collections;
 using MIVEFEN.Rater.Implementation;
-using TouchScript;
 using UnityEngine;
 using Random = System.Random;
 

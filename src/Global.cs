@@ -93,5 +93,6 @@ public class Global
 	public static void Load()
 	{
 		noAds = (PlayerPrefs.GetInt("MoPubAdsDisabled", 0) == 1);
+		AchievementsController.LoadAchievements();
 	}
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using MIVEFEN.MoPub.Implementation;
-using MIVEFEN.MoPubLib.Api;
 using MIVEFEN.MoPubLib;
 
 public class InstantVideo : MonoBehaviour

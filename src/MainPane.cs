@@ -1,5 +1,4 @@
 using UnityEngine;
-using TopSecret;
 
 /// <summary>
 /// Main menu pane: animates the stripes, buttons and player model in and out, and shows the most

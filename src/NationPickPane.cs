@@ -1,5 +1,4 @@
 using UnityEngine;
-using TopSecret;
 
 /// <summary>
 /// Pane for picking the national team and its kit; picking the already selected nation a second

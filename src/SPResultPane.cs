@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Metrics;
 
 /// <summary>
 /// Post-match results pane. Bars slide in, the underlay grows, then the labels under the container

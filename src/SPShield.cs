@@ -1,6 +1,4 @@
 using UnityEngine;
-using Metrics;
-using Holoville.HOTween;
 
 /// <summary>
 /// Scoring target. Only the first ball hit while active awards reward. Later ball hits subtract the

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Holoville.HOTween;
 using MoPub;
-using Metrics;
 
 /// <summary>
 /// Challenge-mode HUD: countdown, score, balls left, goal and power-up popups, results and
