@@ -1,0 +1,86 @@
+using System;
+using Host;
+using MIVEFEN.MoPub.Implementation;
+using MIVEFEN.MoPubLib;
+using Notifications;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BootTests
+	{
+		[Fact]
+		public void FirstLaunchWaitsOnThePolicyThenPlaysTheTutorialAndLaterLaunchesGoToTheMenu()
+		{
+			string prefs = TestGame.Start("Boot");
+			Engine.Run(1);
+			Assert.Contains("PolicyIntro:", Runner.Screen());
+			Engine.Run(5);
+			Assert.Equal("Boot", Application.loadedLevelName);
+			Assert.True(Runner.Tap("PolicyClose"));
+			Engine.Run(1);
+			Assert.Equal("Stadium01", Application.loadedLevelName);
+			Assert.Equal(MatchInfo.GameMode.Tutorial, Global.matchInfo.gameMode);
+
+			TestGame.Restart(prefs, "Boot");
+			Engine.Run(1);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Equal(2, PlayerPrefs.GetInt("numberLaunch"));
+		}
+
+		[Fact]
+		public void ReturnFromAMatchCountsTheGameAndGoesOnToTheMenu()
+		{
+			TestGame.Start("Loader", TestGame.Int("numberLaunch", 2));
+			Engine.Run(1);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Equal(1, MIVEFEN.Rater.Implementation.SessionInfo.GameCounter);
+			Assert.Equal(1, MIVEFEN.MoPub.Implementation.SessionInfo.GameCounter);
+		}
+
+		[Fact]
+		public void RemindersLandOnTheirWeekdaysAtFiveAtLeastFourHoursAhead()
+		{
+			TestGame.Start("Boot");
+			DayOfWeek[] days = { DayOfWeek.Friday, DayOfWeek.Saturday, DayOfWeek.Sunday, DayOfWeek.Wednesday };
+			Assert.Equal(4, LocalNotifications.schedule.Count);
+			for (int i = 0; i < days.Length; i++)
+			{
+				ScheduledNotification reminder = LocalNotifications.schedule[i];
+				TimeSpan ahead = reminder.fireTime - DateTime.Now;
+				Assert.Equal(days[i], reminder.fireTime.DayOfWeek);
+				Assert.Equal(new TimeSpan(17, 0, 0), reminder.fireTime.TimeOfDay);
+				Assert.InRange(ahead.TotalHours, 4, 7 * 24 + 4);
+				Assert.Equal(7 * 24 * 3600 * 1000L, reminder.repeatMillis);
+			}
+		}
+
+		[Fact]
+		public void AdKindsNotInitialisedAreNeverReadyAndFailAtOnce()
+		{
+			TestGame.Start("Menu");
+			Global.Init();
+			int failures = 0;
+			Action failed = delegate { failures++; };
+			AdManagerBase<AdManager200>.InterstitialReceiveFailedEvent += failed;
+			AdManagerBase<AdManager200>.RewardedVideoFailedToPlayEvent += failed;
+			try
+			{
+				Assert.False(AdManager200.Instance.ShouldWaitForAd());
+				Assert.False(AdManager200.IsInterstitialReady());
+				Assert.False(AdManager200.IsRewardedVideoReady());
+				Assert.False(AdManager200.TryShowEntryInterstitial());
+				AdManager200.ShowInGameInterstitial();
+				AdManager200.ShowRewardedVideo();
+				Assert.Equal(2, failures);
+				Assert.False(MoPub.MoPubNetwork.IsAdReady("placeholder-fullscreen-entry"));
+			}
+			finally
+			{
+				AdManagerBase<AdManager200>.InterstitialReceiveFailedEvent -= failed;
+				AdManagerBase<AdManager200>.RewardedVideoFailedToPlayEvent -= failed;
+			}
+		}
+	}
+}
