@@ -61,6 +61,17 @@ public class MMControl : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The back key goes to the window manager, which closes the top window or hands it back here.
+	/// </summary>
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			windowManager.CancelAction();
+		}
+	}
+
+	/// <summary>
 	/// Hides the pane on screen and shows this one with the names of its actions.
 	/// </summary>
 	private void ShowPane(MMPane pane, string next, string previous, string cancel)
