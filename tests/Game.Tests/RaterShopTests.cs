@@ -81,10 +81,8 @@ namespace Game.Tests
 		{
 			ClearEvents(typeof(Unibiller));
 			TestGame.Start("Menu");
-			Global.Init();
-			StoreController store = null;
-			Engine.Build(delegate { Make.Scene(delegate { store = ShopWindow.Build(); }); });
-			store.Toggle(true);
+			Engine.Run(1);
+			Assert.True(Runner.Tap("ShopButton"));
 			Engine.Run(0.1f);
 
 			Assert.True(Runner.Tap("Pack1"));
@@ -119,7 +117,6 @@ namespace Game.Tests
 				AdManager200.Instance.Init(2, settings.Get("ads_mopub_fs_entry"), settings.Get("ads_mopub_fs_ingame"), settings.Get("ads_mopub_fs_video"), string.Empty, string.Empty, true, false, false, true);
 				Engine.Run(1);
 				Assert.Equal("Menu", Application.loadedLevelName);
-				Engine.Build(delegate { Make.Scene(delegate { Make.Obj("MainPane", null); }); });
 				Engine.Run(2);
 				InstantVideo video = GameObject.Find("VideoButton").GetComponent<InstantVideo>();
 				Assert.True(video.shown);
