@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The goal popup before each attempt: the mode and level, and what each trophy needs. Its start
-/// button closes it, which starts the attempt.
+/// button closes it, which starts the attempt, and puts the ball on the spot ready for a swipe.
 /// </summary>
 public class SPChallengePopup : MonoBehaviour
 {
@@ -54,5 +54,6 @@ public class SPChallengePopup : MonoBehaviour
 	public void StartAction()
 	{
 		control.ui.HidePopup();
+		control.Reset();
 	}
 }
