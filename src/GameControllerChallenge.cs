@@ -153,8 +153,10 @@ public class GameControllerChallenge : GameControllerBase
     public virtual void FinishMatch()
     {
         // Guards against a second results screen when FinishMatch is invoked again after the turn
-        // has ended, or during a restart from the UI.
+        // has ended, or during a restart from the UI. The turn ends here, so the two invokes of a
+        // last ball that breaks the last shield (BallReset's and BallHit's) give one results.
         if (turnEnded || restartFromUI) return;
+        turnEnded = true;
         StartCoroutine(AdAndResults());
     }
 
