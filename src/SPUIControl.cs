@@ -171,8 +171,8 @@ public class SPUIControl : MonoBehaviour
     private void NextMatchAction()
     {
         // If the next challenge has a different mode, another stadium scene is loaded. The same
-        // mode restarts in this scene.
-        if(levelController.currentLevelMode != LevelController.Levels[Global.matchInfo.challengeNum + 1].levelMode)
+        // mode restarts in this scene. After the last challenge (32) there is no next one to read.
+        if(Global.matchInfo.challengeNum + 1 > 32 || levelController.currentLevelMode != LevelController.Levels[Global.matchInfo.challengeNum + 1].levelMode)
         {
             // Challenges past 32 return to the main menu.
             if(Global.matchInfo.challengeNum + 1 > 32)
