@@ -69,6 +69,7 @@ public class MatchInfo
 	/// </summary>
 	public static MatchInfo DebugMatch()
 	{
+		Global.Init();
 		int player = Global.lastPlayedNationNum;
 		return new MatchInfo(GameMode.PenaltySP, Global.nations[player], Global.nations[(player + 1) % Global.nations.Length], 0);
 	}

@@ -68,7 +68,7 @@ namespace Host
 				"left_long_catch", "central_high_catch", "central_low_catch", "central_catch");
 			BoxCollider body = keeper.AddComponent<BoxCollider>();
 			body.center = new Vector3(0, 0.95f, 0);
-			body.size = new Vector3(1.2f, 1.9f, 0.5f);
+			body.size = new Vector3(0.8f, 1.9f, 0.5f);
 			keeper.AddComponent<GameTrigger>().type = GameTrigger.Type.Keeper;
 			assets.keeper = keeper.AddComponent<Keeper>();
 			assets.keeper.hips = Make.Obj("KeeperHips", keeper.transform, new Vector3(0, 1, 0)).transform;
@@ -86,7 +86,7 @@ namespace Host
 			GameObject go = Make.Obj(name, parent, new Vector3(0, 0.11f, 0));
 			Make.Renderer(go);
 			go.AddComponent<SphereCollider>().radius = 0.11f;
-			go.AddComponent<Rigidbody>().mass = 11;
+			go.AddComponent<Rigidbody>().mass = 9;
 			return go.AddComponent<Ball>();
 		}
 
