@@ -66,6 +66,7 @@ namespace Host
 			Make.Renderer(keeper);
 			Make.Animation(keeper, "start_position", "right_high_catch", "left_high_catch", "right_long_catch",
 				"left_long_catch", "central_high_catch", "central_low_catch", "central_catch");
+			// The body only: a keeper who stays in the middle lets a shot 0.7 m off it go by.
 			BoxCollider body = keeper.AddComponent<BoxCollider>();
 			body.center = new Vector3(0, 0.95f, 0);
 			body.size = new Vector3(0.8f, 1.9f, 0.5f);
@@ -86,6 +87,8 @@ namespace Host
 			GameObject go = Make.Obj(name, parent, new Vector3(0, 0.11f, 0));
 			Make.Renderer(go);
 			go.AddComponent<SphereCollider>().radius = 0.11f;
+			// The kick's impulse over 9 kg gives 24 to 34 m/s: the computer's highest shots go over
+			// the bar, a firm swipe stays under it.
 			go.AddComponent<Rigidbody>().mass = 9;
 			return go.AddComponent<Ball>();
 		}
