@@ -42,8 +42,8 @@ namespace Host
 			ui.menu = Make.Inactive("PauseMenu", root);
 			Make.Text("PauseTitle", ui.menu.transform, "Paused");
 			Labelled(Make.MenuButton("ResumeButton", ui.menu.transform, ui, "HideMenuAction"), "Resume");
-			Labelled(Make.MenuButton("RestartButton", ui.menu.transform, ui, "RestartMatchAction"), "Restart");
-			Labelled(Make.MenuButton("QuitButton", ui.menu.transform, ui, "QuitToMainAction"), "Quit");
+			ClosesMenu(Labelled(Make.MenuButton("RestartButton", ui.menu.transform, ui, "RestartMatchAction"), "Restart"), ui);
+			ClosesMenu(Labelled(Make.MenuButton("QuitButton", ui.menu.transform, ui, "QuitToMainAction"), "Quit"), ui);
 			ui.menuButton = Labelled(Make.MenuButton("PauseButton", root, ui, "ShowMenuAction"), "Pause");
 			ui.trainingSwap = Labelled(Make.MenuButton("SwapButton", root, ui, "SwapSidesAction"), "Swap sides");
 
@@ -97,6 +97,16 @@ namespace Host
 			Make.Renderer(coin);
 			results.coinsAward.coin = coin.transform;
 			return results;
+		}
+
+		/// <summary>
+		/// The pause menu's other buttons close it too, so time runs again after them.
+		/// </summary>
+		static void ClosesMenu(GameObject button, UIControl ui)
+		{
+			MenuButton close = button.AddComponent<MenuButton>();
+			close.control = ui;
+			close.methodToCall = "HideMenuAction";
 		}
 
 		/// <summary>
