@@ -48,6 +48,16 @@ namespace Host
 			return go.AddComponent<T>();
 		}
 
+		/// <summary>
+		/// Marks a material whose art shows words; the screen prints them.
+		/// </summary>
+		public const string PictureMark = "picture: ";
+
+		public static Material Picture(string words)
+		{
+			return new Material(PictureMark + words);
+		}
+
 		public static MeshRenderer Renderer(GameObject go)
 		{
 			MeshRenderer renderer = go.AddComponent<MeshRenderer>();

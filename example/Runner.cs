@@ -144,8 +144,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The scene, every text on screen with its object's name, what takes a tap, and what the
-		/// debug overlays draw.
+		/// The scene, every text on screen with its object's name (a picture with words shows them in
+		/// brackets), what takes a tap, and what the debug overlays draw.
 		/// </summary>
 		public static string Screen()
 		{
@@ -157,9 +157,14 @@ namespace Host
 				TextMesh mesh = go.GetComponent<TextMesh>();
 				UnityEngine.UI.Text ui = go.GetComponent<UnityEngine.UI.Text>();
 				string shown = mesh != null ? mesh.text : (ui != null ? ui.text : null);
+				Renderer renderer = go.GetComponent<Renderer>();
 				if (!string.IsNullOrEmpty(shown) && Drawn(go))
 				{
 					text.AppendLine("  " + go.name + ": " + shown.Replace("\n", "\n    "));
+				}
+				else if (shown == null && renderer != null && renderer.sharedMaterial != null && renderer.sharedMaterial.name.StartsWith(Make.PictureMark) && Drawn(go))
+				{
+					text.AppendLine("  " + go.name + ": [" + renderer.sharedMaterial.name.Substring(Make.PictureMark.Length) + "]");
 				}
 				if (TakesTap(go))
 				{

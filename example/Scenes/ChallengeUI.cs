@@ -40,11 +40,12 @@ namespace Host
 			ui.resultsPane = ResultPane(root, ui);
 			ui.trophy = Make.Obj("Trophy", ui.resultsPane.transform);
 			Make.Renderer(ui.trophy);
-			ui.trophyMats = new Material[] { new Material("Copper"), new Material("Silver"), new Material("Gold") };
+			ui.trophyMats = new Material[] { Make.Picture("Copper trophy"), Make.Picture("Silver trophy"), Make.Picture("Gold trophy") };
 
 			GameObject shotResult = Make.Obj("ShotResultPopup", root);
 			Make.Renderer(shotResult);
 			ui.shotResultPopup = shotResult.AddComponent<ShotResultPopup>();
+			PenaltyUI.ShotResults(ui.shotResultPopup);
 
 			ui.popup = Make.Obj("ChallengePopup", root).AddComponent<SPChallengePopup>();
 			ui.popup.transform.localScale = Vector3.zero;
@@ -100,8 +101,8 @@ namespace Host
 			pane.playAgain = Make.Button("PlayAgain", t, ui, "RestartMatchAction").gameObject;
 			pane.MPPlayAgain = Make.Button("MPPlayAgain", t, ui, "RestartMatchAction").gameObject;
 			pane.result = Make.Renderer(Make.Obj("Result", t));
-			pane.resultWinMat = new Material("Win");
-			pane.resultLoseMat = new Material("Lose");
+			pane.resultWinMat = Make.Picture("You win!");
+			pane.resultLoseMat = Make.Picture("You lose");
 			pane.coinsAward = Make.Obj("CoinsAward", t).AddComponent<CoinsAward>();
 			pane.coinsAward.control = Make.Obj("CoinsVault", pane.coinsAward.transform);
 			pane.coinsAward.vault = pane.coinsAward.control.transform;

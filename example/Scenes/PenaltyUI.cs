@@ -30,6 +30,7 @@ namespace Host
 			GameObject popup = Make.Obj("ShotResultPopup", root);
 			Make.Renderer(popup).enabled = false;
 			ui.shotResultPopup = popup.AddComponent<ShotResultPopup>();
+			ShotResults(ui.shotResultPopup);
 
 			GameObject swipeArea = Make.Tappable("SwipeArea", root);
 			ui.swipeControl = swipeArea.AddComponent<SwipeController>();
@@ -69,8 +70,8 @@ namespace Host
 			results.bottomBarY = -1;
 			results.underlayScaleY = 1;
 			results.result = Make.Renderer(Make.Obj("Result", pane));
-			results.resultWinMat = new Material("ResultWin");
-			results.resultLoseMat = new Material("ResultLose");
+			results.resultWinMat = Make.Picture("You win!");
+			results.resultLoseMat = Make.Picture("You lose");
 			results.tryAgain = Make.Text("TryAgain", pane, "Try again!").gameObject;
 			results.rounds = Make.Text("Rounds", pane, "");
 			results.goalsPlayer = Make.Text("GoalsPlayer", pane, "");
@@ -97,6 +98,21 @@ namespace Host
 			Make.Renderer(coin);
 			results.coinsAward.coin = coin.transform;
 			return results;
+		}
+
+		/// <summary>
+		/// The shot result's pictures, for the shooter and for the keeper.
+		/// </summary>
+		public static void ShotResults(ShotResultPopup popup)
+		{
+			popup.shooterGoalMat = Make.Picture("Goal!");
+			popup.shooterSaveMat = Make.Picture("Saved");
+			popup.shooterMissMat = Make.Picture("Missed");
+			popup.keeperGoalMat = Make.Picture("Goal conceded");
+			popup.keeperSaveMat = Make.Picture("Great save!");
+			popup.keeperMissMat = Make.Picture("Off target");
+			popup.tryAgainMat = Make.Picture("Try again");
+			popup.tieBreakerMat = Make.Picture("Tie breaker!");
 		}
 
 		/// <summary>
