@@ -127,7 +127,7 @@ namespace UnityEngine
 			{
 				if (Live(script))
 				{
-					Messages.Call(script, "OnLevelWasLoaded", Application.loadedLevel, false);
+					Messages.Call(script, "OnLevelWasLoaded", Application.loadedLevel);
 				}
 			}
 		}
@@ -237,7 +237,7 @@ namespace UnityEngine
 			{
 				if (script.started && script.enabledValue && Live(script))
 				{
-					Messages.Call(script, message, null, false);
+					Messages.Call(script, message, null);
 				}
 			}
 		}
@@ -271,11 +271,11 @@ namespace UnityEngine
 			if (!script.awoken)
 			{
 				script.awoken = true;
-				Messages.Call(script, "Awake", null, false);
+				Messages.Call(script, "Awake", null);
 			}
 			if (script.enabledValue && !script.destroyed && script.gameObject.activeInHierarchy)
 			{
-				Messages.Call(script, "OnEnable", null, false);
+				Messages.Call(script, "OnEnable", null);
 			}
 		}
 
@@ -298,7 +298,7 @@ namespace UnityEngine
 			MonoBehaviour script = behaviour as MonoBehaviour;
 			if (script != null && script.awoken && Live(script))
 			{
-				Messages.Call(script, script.enabledValue ? "OnEnable" : "OnDisable", null, false);
+				Messages.Call(script, script.enabledValue ? "OnEnable" : "OnDisable", null);
 			}
 		}
 
@@ -326,7 +326,7 @@ namespace UnityEngine
 					{
 						if (script.awoken && script.enabledValue)
 						{
-							Messages.Call(script, "OnDisable", null, false);
+							Messages.Call(script, "OnDisable", null);
 						}
 						Scheduler.StopCoroutines(script, null, null);
 					}
@@ -383,7 +383,7 @@ namespace UnityEngine
 						MonoBehaviour script = c as MonoBehaviour;
 						if (script != null && script.awoken && active && script.enabledValue && member.activeSelfValue)
 						{
-							Messages.Call(script, "OnDisable", null, false);
+							Messages.Call(script, "OnDisable", null);
 						}
 					}
 				}
@@ -407,7 +407,7 @@ namespace UnityEngine
 				MonoBehaviour script = component as MonoBehaviour;
 				if (script != null && script.awoken && script.enabledValue && Live(script))
 				{
-					Messages.Call(script, "OnDisable", null, false);
+					Messages.Call(script, "OnDisable", null);
 				}
 				Forget(component);
 				component.gameObject.components.Remove(component);
@@ -425,7 +425,7 @@ namespace UnityEngine
 			{
 				if (script.awoken)
 				{
-					Messages.Call(script, "OnDestroy", null, false);
+					Messages.Call(script, "OnDestroy", null);
 				}
 				Scheduler.Forget(script);
 				scripts.Remove(script);
@@ -471,7 +471,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Calls the method if the script has it; an exception is printed and the frame goes on.
 		/// </summary>
-		internal static bool Call(MonoBehaviour script, string name, object value, bool passValue)
+		internal static bool Call(MonoBehaviour script, string name, object value)
 		{
 			MethodInfo method = Find(script.GetType(), name);
 			if (method == null)

@@ -331,7 +331,7 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				MonoBehaviour behaviour = c as MonoBehaviour;
-				if (behaviour != null && !behaviour.destroyed && Messages.Call(behaviour, methodName, value, true))
+				if (behaviour != null && !behaviour.destroyed && Messages.Call(behaviour, methodName, value))
 				{
 					received = true;
 				}

@@ -90,7 +90,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (!Messages.Call(invocation.target, invocation.methodName, null, false))
+				if (!Messages.Call(invocation.target, invocation.methodName, null))
 				{
 					Debug.LogError("Trying to Invoke method: " + invocation.target.GetType().Name + "." + invocation.methodName + " couldn't be called.");
 				}
