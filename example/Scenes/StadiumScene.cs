@@ -64,13 +64,16 @@ namespace Host
 
 			GameObject keeper = Make.Obj("Keeper", prefab.transform, new Vector3(0, 0, GoalLine - 0.3f));
 			Make.Renderer(keeper);
-			Make.Animation(keeper, "start_position", "right_high_catch", "left_high_catch", "right_long_catch",
-				"left_long_catch", "central_high_catch", "central_low_catch", "central_catch");
-			// The body only: a keeper who stays in the middle lets a shot 0.7 m off it go by.
+			KeeperClips(keeper);
+			// The body, and the hands that the catch clips carry out: at rest they stay inside the body,
+			// so a keeper who stays in the middle lets a shot 0.7 m off it go by.
 			BoxCollider body = keeper.AddComponent<BoxCollider>();
 			body.center = new Vector3(0, 0.95f, 0);
 			body.size = new Vector3(0.8f, 1.9f, 0.5f);
 			keeper.AddComponent<GameTrigger>().type = GameTrigger.Type.Keeper;
+			GameObject hands = Make.Obj("KeeperHands", keeper.transform, new Vector3(0, HandsReach[0, 1], 0));
+			hands.AddComponent<BoxCollider>().size = new Vector3(0.8f, 1.4f, 0.5f);
+			hands.AddComponent<GameTrigger>().type = GameTrigger.Type.Keeper;
 			assets.keeper = keeper.AddComponent<Keeper>();
 			assets.keeper.hips = Make.Obj("KeeperHips", keeper.transform, new Vector3(0, 1, 0)).transform;
 
@@ -80,6 +83,30 @@ namespace Host
 			assets.shooter = shooter.AddComponent<Shooter>();
 			assets.shooter.hips = Make.Obj("ShooterHips", shooter.transform, new Vector3(0, 1, 0)).transform;
 			return prefab;
+		}
+
+		static readonly string[] KeeperClipNames = { "start_position", "right_high_catch", "left_high_catch", "right_long_catch",
+			"left_long_catch", "central_high_catch", "central_low_catch", "central_catch" };
+
+		/// <summary>
+		/// The catch clips' placeholder art: where each carries the keeper's hands (x, y from his feet;
+		/// his left is +x, as he faces the shooter), reached 0.2 s into the clip.
+		/// </summary>
+		static readonly float[,] HandsReach = { { 0, 1.2f }, { -1.6f, 1f }, { 1.6f, 1f }, { -2f, 0.5f }, { 2f, 0.5f }, { 0, 2f }, { 0, 0.3f }, { 0, 1f } };
+
+		static void KeeperClips(GameObject keeper)
+		{
+			Animation animation = keeper.AddComponent<Animation>();
+			for (int i = 0; i < KeeperClipNames.Length; i++)
+			{
+				AnimationClip clip = new AnimationClip();
+				for (int axis = 0; axis < 2; axis++)
+				{
+					AnimationCurve curve = new AnimationCurve(new Keyframe(0, HandsReach[0, axis]), new Keyframe(0.2f, HandsReach[i, axis]));
+					clip.SetCurve("KeeperHands", typeof(Transform), axis == 0 ? "localPosition.x" : "localPosition.y", curve);
+				}
+				animation.AddClip(clip, KeeperClipNames[i]);
+			}
 		}
 
 		static Ball Ball(string name, Transform parent)

@@ -159,9 +159,80 @@ namespace UnityEngine
 		}
 	}
 
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+
+		public Keyframe(float time, float value)
+		{
+			this.time = time;
+			this.value = value;
+		}
+	}
+
+	/// <summary>
+	/// Keeps the keys it is given; between two keys the value runs straight from one to the other.
+	/// </summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			this.keys = keys;
+		}
+
+		public float Evaluate(float time)
+		{
+			if (time <= keys[0].time)
+			{
+				return keys[0].value;
+			}
+			for (int i = 1; i < keys.Length; i++)
+			{
+				if (time < keys[i].time)
+				{
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+				}
+			}
+			return keys[keys.Length - 1].value;
+		}
+	}
+
+	/// <summary>
+	/// Its curves move the local position of the transforms at their paths below the animated object.
+	/// </summary>
 	public class AnimationClip : Object
 	{
 		public float length = 1;
+		List<string> paths = new List<string>();
+		List<int> axes = new List<int>();
+		List<AnimationCurve> curves = new List<AnimationCurve>();
+
+		/// <summary>
+		/// Only Transform's "localPosition.x", ".y" and ".z" are animated.
+		/// </summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			paths.Add(relativePath);
+			axes.Add("xyz".IndexOf(propertyName[propertyName.Length - 1]));
+			curves.Add(curve);
+		}
+
+		internal void Sample(Transform root, float time)
+		{
+			for (int i = 0; i < curves.Count; i++)
+			{
+				Transform target = paths[i] == "" ? root : root.Find(paths[i]);
+				if (target != null)
+				{
+					Vector3 position = target.localPosition;
+					position[axes[i]] = curves[i].Evaluate(time);
+					target.localPosition = position;
+				}
+			}
+		}
 	}
 
 	public enum WrapMode
@@ -174,6 +245,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
+		public AnimationClip clip;
 		public float length;
 		public float speed = 1;
 		public float time;
@@ -182,7 +254,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Clips by name; the playing one's time advances each frame. Nothing is moved by it.
+	/// Clips by name; the playing one's time advances each frame and its clip's curves are applied at it.
 	/// </summary>
 	public class Animation : Behaviour, IEnumerable
 	{
@@ -213,6 +285,7 @@ namespace UnityEngine
 		{
 			AnimationState state = new AnimationState();
 			state.name = newName;
+			state.clip = clip;
 			state.length = clip.length;
 			states.Add(state);
 		}
@@ -263,6 +336,7 @@ namespace UnityEngine
 						state.time = state.length;
 						state.enabled = false;
 					}
+					state.clip.Sample(transform, state.time);
 				}
 			}
 		}

@@ -66,8 +66,8 @@ namespace Game.Tests
 			Assert.True(Runner.Tap("ResumeButton"));
 			Assert.Equal(1f, Time.timeScale);
 
-			// The keeper's dives toward the computer's shots of seed 2: wide, left, middle, right, right.
-			int[] dives = { -550, 380, 0, -320, -240 };
+			// The keeper's dives toward the computer's shots of seed 2: wide, low right, middle, left, left.
+			Vector2[] dives = { new Vector2(-550, 150), new Vector2(380, 40), new Vector2(0, 150), new Vector2(-320, 150), new Vector2(-240, 150) };
 			int keeperTurn = 0;
 			ResultsPane results = control.ui.resultsPane;
 			while (WaitForSwipe(control, 5))
@@ -78,7 +78,7 @@ namespace Game.Tests
 				}
 				else
 				{
-					Runner.Swipe(dives[keeperTurn++], 150, 0.2f);
+					Runner.Swipe(dives[keeperTurn].x, dives[keeperTurn++].y, 0.2f);
 				}
 			}
 			Engine.Run(3);
@@ -97,16 +97,29 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Stage 0 a goal; stage 1 the fixed shot to the keeper's left, saved by a dive that way
-		/// as soon as the shot starts.
+		/// The keeper's stage: time stands still a second after the fixed kick to the keeper's left
+		/// starts, until the dive; the popup shows its result.
+		/// </summary>
+		static void Dive(float dx, string result)
+		{
+			for (int frame = 0; frame < 600 && Time.timeScale > 0; frame++)
+			{
+				Engine.Frame();
+			}
+			Assert.Equal(0f, Time.timeScale);
+			Runner.Swipe(dx, 150, 0.1f);
+			Engine.Run(0.5f);
+			Assert.Contains("ShotResultPopup: [" + result + "]", Runner.Screen());
+		}
+
+		/// <summary>
+		/// Stage 0 a goal; stage 1 a save by a dive up and to the left, as the finger shows.
 		/// </summary>
 		static void GoalThenSave(GameControllerPenalty control)
 		{
 			Assert.True(WaitForSwipe(control, 2));
 			Runner.Swipe(-60, 220, 0.2f);
-			Engine.Run(1);
-			Assert.True(WaitForSwipe(control, 3));
-			Runner.Swipe(-340, 150, 0.2f);
+			Dive(-336, "Great save!");
 			Engine.Run(3);
 		}
 
@@ -120,15 +133,9 @@ namespace Game.Tests
 			GameControllerTutorial control = TestGame.Find<GameControllerTutorial>();
 			Assert.True(WaitForSwipe(control, 2));
 			Runner.Swipe(-60, 220, 0.2f);
-			// The keeper's stage: time stops a second after the shot starts, until the swipe,
-			// which then comes too late and the stage starts over.
-			Engine.Run(4);
-			Assert.Equal(0f, Time.timeScale);
-			Runner.Swipe(-340, 150, 0.2f);
-			Assert.Equal(1f, Time.timeScale);
-			Engine.Run(1);
-			Assert.True(WaitForSwipe(control, 3));
-			Runner.Swipe(-340, 150, 0.2f);
+			// A dive the other way lets the ball in, and the keeper's stage starts over.
+			Dive(336, "Try again");
+			Dive(-336, "Great save!");
 			Engine.Run(3);
 			Assert.Equal("Menu", Application.loadedLevelName);
 			Assert.False(Unlocked("Freshman"));
@@ -237,7 +244,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// The keeper's swipe, mirrored: the middle stays put, low dives too; only the high side
-		/// catches carry the keeper out.
+		/// catches tween the keeper out (the clips move his hands).
 		/// </summary>
 		[Theory]
 		[InlineData(0, 150, "central_high_catch", 0)]
