@@ -360,6 +360,8 @@ public class GameControllerPenalty : GameControllerBase
     {
         InitMatch();
         timescaleInterpolator.Stop();
+        // The pause menu's Resume may come after, so it gives back normal time.
+        savedTimescale = 1;
         CancelInvoke("TurnTimeout");
         CancelInvoke("LaunchRandomBall");
 
@@ -583,11 +585,13 @@ public class GameControllerPenalty : GameControllerBase
     {
         savedTimescale = Time.timeScale;
         Time.timeScale = 0;
+        timescaleInterpolator.Pause();
     }
 
     public void Resume()
     {
         Time.timeScale = savedTimescale;
+        timescaleInterpolator.Resume();
     }
 
     /// <summary>
@@ -676,6 +680,9 @@ public class GameControllerPenalty : GameControllerBase
 
     public virtual void LeaveMatch()
     {
+        // The next scene starts in normal time, also when the pause menu's Resume comes after.
+        savedTimescale = 1;
+        SetTimescale(1f);
         Application.LoadLevel("Loader");
     }
 

@@ -64,14 +64,18 @@ public class UIControl : MonoBehaviour
 
 	public void ShowMenuAction()
 	{
-		// timeScale 0 freezes scaled-time tweens and waits until HideMenuAction sets it back to 1.
-		Time.timeScale = 0f;
+		// Pause keeps the time scale, a kick's slow motion included, and stops time until
+		// HideMenuAction gives it back; a second press while paused keeps the first one's.
+		if (!this.menu.activeSelf)
+		{
+			this.control.Pause();
+		}
 		this.menu.SetActive(true);
 	}
 
 	private void HideMenuAction()
 	{
-		Time.timeScale = 1f;
+		this.control.Resume();
 		this.menu.SetActive(false);
 	}
 

@@ -1,3 +1,4 @@
+using System.IO;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -94,6 +95,28 @@ namespace Game.Tests
 			Assert.Equal("Loader", Application.loadedLevelName);
 			Engine.Run(1);
 			Assert.Equal("Menu", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void PauseHoldsTheComputersKickInSlowMotionUntilResume()
+		{
+			GameControllerPenalty control = Stadium(MatchInfo.GameMode.PenaltySP);
+			control.BallHit(GameTrigger.Type.Goal);
+			// The keeper's turn starts 1.2 s on, the computer kicks a second later and the ball
+			// flies 1.1 s after that, in slow motion.
+			Engine.Run(3.4f);
+			Assert.InRange(Time.timeScale, 0.001f, 0.99f);
+			Assert.True(Runner.Tap("PauseButton"));
+			Engine.Run(3);
+			Assert.Equal(0f, Time.timeScale);
+			MatchInfo match = Global.matchInfo;
+			Assert.Equal(0, match.opponentGoals + match.opponentSaves + match.opponentMisses);
+
+			Assert.True(Runner.Tap("ResumeButton"));
+			Assert.InRange(Time.timeScale, 0.001f, 0.99f);
+			Engine.Run(3);
+			Assert.Equal(1, match.opponentGoals + match.opponentSaves + match.opponentMisses);
+			File.Delete(Runner.Options.prefsPath);
 		}
 
 		/// <summary>
