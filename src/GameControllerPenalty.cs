@@ -362,8 +362,9 @@ public class GameControllerPenalty : GameControllerBase
         timescaleInterpolator.Stop();
         // The pause menu's Resume may come after, so it gives back normal time.
         savedTimescale = 1;
-        CancelInvoke("TurnTimeout");
-        CancelInvoke("LaunchRandomBall");
+        // Every pending step of the old match goes: the computer's kick, the ball's launch, the
+        // turn's timeout and the end of a turn whose result has shown.
+        CancelInvoke();
 
         CoinFlipPlay();
     }

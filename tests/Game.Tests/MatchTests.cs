@@ -119,6 +119,28 @@ namespace Game.Tests
 			File.Delete(Runner.Options.prefsPath);
 		}
 
+		[Fact]
+		public void RestartJustAfterAResultOpensOnThePlayersKickAndBothKickFiveTimes()
+		{
+			GameControllerPenalty control = Stadium(MatchInfo.GameMode.PenaltySP);
+			control.BallHit(GameTrigger.Type.Goal);
+			Engine.Run(0.2f);
+			Assert.True(Runner.Tap("PauseButton"));
+			Assert.True(Runner.Tap("RestartButton"));
+			for (int turn = 0; turn < 10; turn++)
+			{
+				Engine.Run(0.1f);
+				Assert.Equal(turn % 2 == 0, PlayerShoots(control));
+				control.BallHit(turn % 2 == 0 ? GameTrigger.Type.Goal : GameTrigger.Type.Miss);
+				Engine.Run(1.2f);
+			}
+			Engine.Run(3);
+			ResultsPane results = control.ui.resultsPane;
+			Assert.True(results.gameObject.activeSelf);
+			Assert.Equal("5 5", results.goalsPlayer.text + " " + results.missesOpponent.text);
+			File.Delete(Runner.Options.prefsPath);
+		}
+
 		/// <summary>
 		/// Stage 0 a goal; stage 1 the fixed shot to the keeper's left, saved by a dive that way
 		/// as soon as the shot starts.
