@@ -278,6 +278,8 @@ public class AchievementsController : MonoBehaviour
 		GameObject lGo = Resources.Load("Prefabs/Achievement") as GameObject;
 		GameObject notification = Instantiate(lGo) as GameObject;
 		notification.transform.parent = null;
+		// Kept through a scene change until it has shown and destroyed itself, freeing isUnlocking.
+		DontDestroyOnLoad(notification);
 		notification.transform.localScale = Vector3.zero;
 
 		AchievementPrefab ap = notification.GetComponent<AchievementPrefab>();

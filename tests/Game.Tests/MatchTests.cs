@@ -212,6 +212,24 @@ namespace Game.Tests
 			Assert.Equal(6, match.playerGoals + match.playerSaves + match.playerMisses);
 		}
 
+		[Fact]
+		public void NoticeUpWhenTrainingIsQuitLetsTheMenusNextNoticeShow()
+		{
+			Stadium(MatchInfo.GameMode.Training, "Data\ts:1.1000");
+			Assert.Contains("AchievementName: Work it out", Runner.Screen());
+			Assert.True(Runner.Tap("PauseButton"));
+			Assert.True(Runner.Tap("QuitButton"));
+			Engine.Run(2);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.True(Runner.Tap("SingleButton") && Runner.Tap("TrainingButton"));
+			// The team pick's pages turn once its flags have come in.
+			Engine.Run(3);
+			Assert.True(Runner.Tap("PageUp") && Runner.Tap("Flag1") && Runner.Tap("UnlockYes"));
+			Engine.Run(3);
+			Assert.Contains("AchievementName: Suit up!", Runner.Screen());
+			File.Delete(Runner.Options.prefsPath);
+		}
+
 		/// <summary>
 		/// The swipe's time (doubled, 0.2 to 1) weighs the impulse; its side and height give the
 		/// direction, the height clamped.
