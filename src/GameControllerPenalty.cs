@@ -360,8 +360,11 @@ public class GameControllerPenalty : GameControllerBase
     {
         InitMatch();
         timescaleInterpolator.Stop();
-        CancelInvoke("TurnTimeout");
-        CancelInvoke("LaunchRandomBall");
+        // The pause menu's Resume may come after, so it gives back normal time.
+        savedTimescale = 1;
+        // Every pending step of the old match goes: the computer's kick, the ball's launch, the
+        // turn's timeout and the end of a turn whose result has shown.
+        CancelInvoke();
 
         CoinFlipPlay();
     }
@@ -583,11 +586,13 @@ public class GameControllerPenalty : GameControllerBase
     {
         savedTimescale = Time.timeScale;
         Time.timeScale = 0;
+        timescaleInterpolator.Pause();
     }
 
     public void Resume()
     {
         Time.timeScale = savedTimescale;
+        timescaleInterpolator.Resume();
     }
 
     /// <summary>
@@ -676,6 +681,9 @@ public class GameControllerPenalty : GameControllerBase
 
     public virtual void LeaveMatch()
     {
+        // The next scene starts in normal time, also when the pause menu's Resume comes after.
+        savedTimescale = 1;
+        SetTimescale(1f);
         Application.LoadLevel("Loader");
     }
 

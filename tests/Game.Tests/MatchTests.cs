@@ -1,3 +1,4 @@
+using System.IO;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,50 @@ namespace Game.Tests
 			Assert.Equal("Menu", Application.loadedLevelName);
 		}
 
+		[Fact]
+		public void PauseHoldsTheComputersKickInSlowMotionUntilResume()
+		{
+			GameControllerPenalty control = Stadium(MatchInfo.GameMode.PenaltySP);
+			control.BallHit(GameTrigger.Type.Goal);
+			// The keeper's turn starts 1.2 s on, the computer kicks a second later and the ball
+			// flies 1.1 s after that, in slow motion.
+			Engine.Run(3.4f);
+			Assert.InRange(Time.timeScale, 0.001f, 0.99f);
+			Assert.True(Runner.Tap("PauseButton"));
+			Engine.Run(3);
+			Assert.Equal(0f, Time.timeScale);
+			MatchInfo match = Global.matchInfo;
+			Assert.Equal(0, match.opponentGoals + match.opponentSaves + match.opponentMisses);
+
+			Assert.True(Runner.Tap("ResumeButton"));
+			Assert.InRange(Time.timeScale, 0.001f, 0.99f);
+			Engine.Run(3);
+			Assert.Equal(1, match.opponentGoals + match.opponentSaves + match.opponentMisses);
+			File.Delete(Runner.Options.prefsPath);
+		}
+
+		[Fact]
+		public void RestartJustAfterAResultOpensOnThePlayersKickAndBothKickFiveTimes()
+		{
+			GameControllerPenalty control = Stadium(MatchInfo.GameMode.PenaltySP);
+			control.BallHit(GameTrigger.Type.Goal);
+			Engine.Run(0.2f);
+			Assert.True(Runner.Tap("PauseButton"));
+			Assert.True(Runner.Tap("RestartButton"));
+			for (int turn = 0; turn < 10; turn++)
+			{
+				Engine.Run(0.1f);
+				Assert.Equal(turn % 2 == 0, PlayerShoots(control));
+				control.BallHit(turn % 2 == 0 ? GameTrigger.Type.Goal : GameTrigger.Type.Miss);
+				Engine.Run(1.2f);
+			}
+			Engine.Run(3);
+			ResultsPane results = control.ui.resultsPane;
+			Assert.True(results.gameObject.activeSelf);
+			Assert.Equal("5 5", results.goalsPlayer.text + " " + results.missesOpponent.text);
+			File.Delete(Runner.Options.prefsPath);
+		}
+
 		/// <summary>
 		/// The keeper's stage: time stands still a second after the fixed kick to the keeper's left
 		/// starts, until the dive; the popup shows its result.
@@ -172,6 +217,24 @@ namespace Game.Tests
 			Engine.Run(10);
 			Assert.Equal(2, match.opponentGoals + match.opponentSaves + match.opponentMisses);
 			Assert.Equal(6, match.playerGoals + match.playerSaves + match.playerMisses);
+		}
+
+		[Fact]
+		public void NoticeUpWhenTrainingIsQuitLetsTheMenusNextNoticeShow()
+		{
+			Stadium(MatchInfo.GameMode.Training, "Data\ts:1.1000");
+			Assert.Contains("AchievementName: Work it out", Runner.Screen());
+			Assert.True(Runner.Tap("PauseButton"));
+			Assert.True(Runner.Tap("QuitButton"));
+			Engine.Run(2);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.True(Runner.Tap("SingleButton") && Runner.Tap("TrainingButton"));
+			// The team pick's pages turn once its flags have come in.
+			Engine.Run(3);
+			Assert.True(Runner.Tap("PageUp") && Runner.Tap("Flag1") && Runner.Tap("UnlockYes"));
+			Engine.Run(3);
+			Assert.Contains("AchievementName: Suit up!", Runner.Screen());
+			File.Delete(Runner.Options.prefsPath);
 		}
 
 		/// <summary>
