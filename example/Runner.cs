@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Host
 {
@@ -130,12 +131,25 @@ namespace Host
 			return false;
 		}
 
+		/// <summary>
+		/// A scroll view on screen takes drags, besides what takes a tap.
+		/// </summary>
+		static bool TakesDrag(GameObject go)
+		{
+			return TakesTap(go) || (Visible(go) && go.GetComponent<UnityEngine.UI.ScrollRect>() != null);
+		}
+
 		public static GameObject FindTappable(string name)
+		{
+			return Find(name, TakesTap);
+		}
+
+		static GameObject Find(string name, Predicate<GameObject> takes)
 		{
 			GameObject found = null;
 			foreach (GameObject go in Engine.SceneObjects())
 			{
-				if (go.name == name && TakesTap(go))
+				if (go.name == name && takes(go))
 				{
 					found = go;
 				}
@@ -151,6 +165,7 @@ namespace Host
 		{
 			StringBuilder text = new StringBuilder();
 			List<string> taps = new List<string>();
+			List<string> drags = new List<string>();
 			text.AppendLine("== " + Application.loadedLevelName + " ==");
 			foreach (GameObject go in Engine.SceneObjects())
 			{
@@ -170,8 +185,16 @@ namespace Host
 				{
 					taps.Add(go.name);
 				}
+				else if (TakesDrag(go))
+				{
+					drags.Add(go.name);
+				}
 			}
 			text.AppendLine("  tap: " + string.Join(", ", taps.ToArray()));
+			if (drags.Count > 0)
+			{
+				text.AppendLine("  drag: " + string.Join(", ", drags.ToArray()));
+			}
 			if (UnityEngine.GUI.Drawn.Count > 0)
 			{
 				text.AppendLine("  gui: " + string.Join(" | ", UnityEngine.GUI.Drawn.ToArray()));
@@ -191,9 +214,25 @@ namespace Host
 			}
 		}
 
-		static GameObject Target(string name)
+		/// <summary>
+		/// A scroll view takes the drag as the event system hands it on: the begin, each move with
+		/// the pointer's delta while it still drags, the end.
+		/// </summary>
+		static void Touch(GameObject target, string phase, PointerEventData pointer)
 		{
-			GameObject target = FindTappable(name);
+			if (target.GetComponent<UnityEngine.UI.ScrollRect>() == null)
+			{
+				Touch(target, phase);
+			}
+			else if (phase == "Down" || pointer.dragging)
+			{
+				target.SendMessage(phase == "Down" ? "OnBeginDrag" : (phase == "Drag" ? "OnDrag" : "OnEndDrag"), pointer);
+			}
+		}
+
+		static GameObject Target(string name, Predicate<GameObject> takes)
+		{
+			GameObject target = Find(name, takes);
 			if (target == null)
 			{
 				Console.WriteLine("nothing to tap named " + name);
@@ -203,7 +242,7 @@ namespace Host
 
 		public static bool Tap(string name)
 		{
-			GameObject target = Target(name);
+			GameObject target = Target(name, TakesTap);
 			if (target == null)
 			{
 				return false;
@@ -222,22 +261,26 @@ namespace Host
 		static void Move(GameObject target, float dx, float dy, int frames)
 		{
 			Vector3 start = new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2, 0);
+			PointerEventData pointer = new PointerEventData();
 			Input.mousePosition = start;
-			Touch(target, "Down");
+			pointer.position = start;
+			Touch(target, "Down", pointer);
 			for (int i = 1; i <= frames; i++)
 			{
 				Engine.Frame();
 				Input.mousePosition = start + new Vector3(dx, dy, 0) * i / frames;
-				Touch(target, "Drag");
+				pointer.delta = (Vector2)Input.mousePosition - pointer.position;
+				pointer.position = Input.mousePosition;
+				Touch(target, "Drag", pointer);
 			}
 			Engine.Frame();
-			Touch(target, "Up");
+			Touch(target, "Up", pointer);
 			Engine.Frame();
 		}
 
 		public static bool Drag(string name, float dx, float dy)
 		{
-			GameObject target = Target(name);
+			GameObject target = Target(name, TakesDrag);
 			if (target != null)
 			{
 				Move(target, dx, dy, 10);

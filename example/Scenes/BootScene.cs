@@ -38,6 +38,9 @@ namespace Host
 			policy.contentRect = (RectTransform)Make.UI("PolicyContent", view.transform).transform;
 			policy.contentRect.gameObject.SetActive(false);
 			policy.stoppableScroll.content = policy.contentRect;
+			// The window of paragraphs the code keeps showing at first: 0 to 3.
+			policy.currentMin = 0;
+			policy.currentMax = 3;
 			GameObject paragraph = Make.UI("Paragraph", null);
 			Engine.Prefab(paragraph);
 			paragraph.AddComponent<UnityEngine.UI.Text>();
