@@ -66,14 +66,16 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A cup: its model (a text stands in for it), the locked look and the sign under it.
+		/// A cup: its model (a picture stands in for it, its starting material the won look), the
+		/// locked look and the sign under it.
 		/// </summary>
 		static Cup Cup(GameObject go, string name, int number)
 		{
 			Cup cup = go.AddComponent<Cup>();
 			cup.number = number;
-			cup.cupPrefab = Make.Text(name + "Model", go.transform, "Cup " + (number + 1)).GetComponent<Renderer>();
-			cup.lockedMaterial = new Material("Locked");
+			cup.cupPrefab = Make.Renderer(Make.Obj(name + "Model", go.transform));
+			cup.cupPrefab.sharedMaterial = Make.Picture("Cup " + (number + 1) + " won");
+			cup.lockedMaterial = Make.Picture("Cup " + (number + 1) + " locked");
 			cup.sign = Make.Text(name + "Sign", go.transform, "Win championship " + (number + 1)).gameObject;
 			return cup;
 		}
@@ -294,7 +296,7 @@ namespace Host
 		{
 			AchievementsController screen = Make.Inactive("Achievements", null).AddComponent<AchievementsController>();
 			screen.achievementPrefab = Scenes.Achievement(Make.Prefab("AchievementRow")).gameObject;
-			screen.backgrounds = new Material[] { new Material("AchievementUnlocked"), new Material("AchievementLocked") };
+			screen.backgrounds = new Material[] { Make.Picture("Unlocked"), Make.Picture("Locked") };
 			screen.bars = Make.Tappable("AchievementBars", screen.transform).transform;
 			screen.bars.gameObject.AddComponent<AchievementRoller>().control = screen;
 			TypeOfAchievement[] types = { TypeOfAchievement.Penalty, TypeOfAchievement.Challenge, TypeOfAchievement.Other };

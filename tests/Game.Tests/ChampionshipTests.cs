@@ -80,7 +80,7 @@ namespace Game.Tests
 			Assert.Equal(0, Global.unlockedTrophy);
 			TapAll("WonNext");
 			Engine.Run(1);
-			Assert.Contains("Trophy1Model: Cup 1", Runner.Screen());
+			Assert.Contains("Trophy1Model: [Cup 1 won]", Runner.Screen());
 		}
 
 		[Fact]

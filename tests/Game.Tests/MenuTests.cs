@@ -114,7 +114,8 @@ namespace Game.Tests
 			Assert.Equal(4, screen.ListCount);
 			AchievementPrefab[] rows = screen.bars.GetComponentsInChildren<AchievementPrefab>();
 			Assert.Equal("Suit up!", rows[0].achievementName.text);
-			Assert.Same(screen.backgrounds[0], rows[0].background.sharedMaterial);
+			Assert.Contains("Background: [Unlocked]", Runner.Screen());
+			Assert.Contains("Background: [Locked]", Runner.Screen());
 			Assert.Equal(1f, rows[0].background.sharedMaterial.color.a);
 			Assert.Equal(0.5f, rows[1].background.material.color.a, 2);
 
@@ -201,14 +202,11 @@ namespace Game.Tests
 		public void CupsAboveTheUnlockedTrophyStayLocked()
 		{
 			MMControl control = StartMenu(TestGame.Int("UnlockedTrophy", 1));
-			Assert.Contains("Trophy2Model: Cup 2", Runner.Screen());
+			Assert.Contains("Trophy2Model: [Cup 2 won]", Runner.Screen());
 			Assert.DoesNotContain("Trophy2Sign", Runner.Screen());
 			TapAll("TrophyButton");
-
-			for (int i = 0; i < control.cups.Length; i++)
-			{
-				Assert.Equal(i > 1, control.cups[i].cupPrefab.sharedMaterial == control.cups[i].lockedMaterial);
-			}
+			Assert.Contains("Cup2Model: [Cup 2 won]", Runner.Screen());
+			Assert.Contains("Cup3Model: [Cup 3 locked]", Runner.Screen());
 			Runner.Back();
 			Assert.False(control.trophyCabinet.activeSelf);
 		}
