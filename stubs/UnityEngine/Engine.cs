@@ -13,6 +13,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 		static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		static List<AsyncOperation> loads = new List<AsyncOperation>();
+		static List<Action> nextFrame = new List<Action>();
 		static int building;
 		static int createdCount;
 		static float fixedAccumulator;
@@ -47,6 +48,7 @@ namespace UnityEngine
 			scripts.Clear();
 			pendingDestroys.Clear();
 			loads.Clear();
+			nextFrame.Clear();
 			Scheduler.Clear();
 			Physics.Clear();
 			GUI.Clear();
@@ -123,13 +125,31 @@ namespace UnityEngine
 			Application.loadedLevelName = name;
 			Application.loadedLevel = new List<string>(Scenes.Keys).IndexOf(name);
 			Build(builder);
+			SendAll("OnLevelWasLoaded", Application.loadedLevel);
+		}
+
+		/// <summary>
+		/// Sends the message to every live script, started or not (OnLevelWasLoaded,
+		/// OnApplicationPause).
+		/// </summary>
+		internal static void SendAll(string message, object value)
+		{
 			foreach (MonoBehaviour script in scripts.ToArray())
 			{
 				if (Live(script))
 				{
-					Messages.Call(script, "OnLevelWasLoaded", Application.loadedLevel);
+					Messages.Call(script, message, value);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Runs the action on the next frame, after the starts, as the device's and outside
+		/// libraries' callbacks reach the game.
+		/// </summary>
+		internal static void NextFrame(Action action)
+		{
+			nextFrame.Add(action);
 		}
 
 		internal static void RequestLoad(AsyncOperation operation)
@@ -138,7 +158,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Runs one frame: time, starts, fixed steps with physics, Update, coroutines and invokes,
+		/// Runs one frame: time, starts, the callbacks due, fixed steps with physics, Update, coroutines and invokes,
 		/// animations, OnGUI, then the destroys and scene loads due at its end.
 		/// </summary>
 		public static void Frame()
@@ -146,6 +166,19 @@ namespace UnityEngine
 			WWW.WaitForPending();
 			Time.Advance(FrameTime);
 			RunStarts();
+			Action[] due = nextFrame.ToArray();
+			nextFrame.Clear();
+			foreach (Action action in due)
+			{
+				try
+				{
+					action();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			}
 			fixedAccumulator += Time.deltaTime;
 			float fixedStep = Mathf.Max(Time.fixedDeltaTime, 0.0001f);
 			while (fixedAccumulator >= fixedStep)

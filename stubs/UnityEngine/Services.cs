@@ -214,9 +214,16 @@ namespace UnityEngine
 			Engine.QuitRequested = true;
 		}
 
+		/// <summary>
+		/// Leaves the game for the address as the device does: the scripts get
+		/// OnApplicationPause(true), then OnApplicationPause(false) on the next frame, when the player
+		/// comes back.
+		/// </summary>
 		public static void OpenURL(string url)
 		{
 			Debug.Log("OpenURL: " + url);
+			Engine.SendAll("OnApplicationPause", true);
+			Engine.NextFrame(delegate { Engine.SendAll("OnApplicationPause", false); });
 		}
 	}
 

@@ -65,8 +65,11 @@ namespace Game.Tests
 			Assert.True(rater.raterWindow.activeSelf);
 			Assert.True(Runner.Tap("RateHigh"));
 			Assert.True(rater.thanksWindow.activeSelf);
-			GoogleAnalyticsV4.LoggedEvent reported = GoogleAnalyticsV4.instance.events[GoogleAnalyticsV4.instance.events.Count - 1];
+			// The store page pauses the game; the player's return on the next frame is reported once.
+			int count = GoogleAnalyticsV4.instance.events.Count;
+			GoogleAnalyticsV4.LoggedEvent reported = GoogleAnalyticsV4.instance.events[count - 2];
 			Assert.Equal("AppRater High", reported.category + " " + reported.action);
+			Assert.Equal("CameBackAfterHigh", GoogleAnalyticsV4.instance.events[count - 1].action);
 
 			TestGame.Restart(prefs, "Loader");
 			PlayedGames(2);
