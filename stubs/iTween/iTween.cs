@@ -113,12 +113,12 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves by "amount" from where the object is when the tween starts.
+	/// Moves by "amount" or by the named "x"/"y"/"z" from where the object is when the tween starts.
 	/// </summary>
 	public static void MoveBy(GameObject target, Hashtable args)
 	{
 		iTween tween = Create(target, Kind.Move, Mode.Add, args);
-		tween.amount = (Vector3)args["amount"];
+		tween.ReadTarget(args, "amount");
 	}
 
 	/// <summary>

@@ -123,7 +123,10 @@ namespace Game.Tests
 				Engine.Run(2);
 				InstantVideo video = GameObject.Find("VideoButton").GetComponent<InstantVideo>();
 				Assert.True(video.shown);
-				Assert.True(video.GetComponentInChildren<ShineAdColony>().started);
+				ShineAdColony shine = video.GetComponentInChildren<ShineAdColony>();
+				Assert.True(shine.started);
+				Engine.Run(2);
+				Assert.NotEqual(0f, shine.shine.localPosition.x);
 
 				Assert.True(Runner.Tap("VideoButton"));
 				Assert.Equal(50, Global.Currency);
