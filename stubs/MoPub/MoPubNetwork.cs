@@ -1,8 +1,10 @@
 // Stand-in for the MoPub ad network SDK that AdManagerBase asks for the ad kinds it initialises.
-// Written from its caller: a requested ad unit is ready at once, a shown ad reports itself shown and
-// then dismissed, and a banner is only put up and taken down. Each step prints one line.
+// Written from its caller: a requested ad unit is loaded on the next frame, a shown ad reports
+// itself shown and then dismissed, and a banner is only put up and taken down. Each step prints
+// one line.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace MoPub
 {
@@ -17,6 +19,9 @@ namespace MoPub
 
 		private static List<string> readyAdUnits = new List<string>();
 
+		/// <summary>
+		/// A unit with an id is loaded and reported on the next frame, as the network answers later.
+		/// </summary>
 		public static void RequestAd(string adUnitId, bool testMode)
 		{
 			if (string.IsNullOrEmpty(adUnitId))
@@ -26,13 +31,16 @@ namespace MoPub
 					AdFailedEvent(adUnitId);
 				return;
 			}
-			if (!readyAdUnits.Contains(adUnitId))
+			Engine.NextFrame(delegate
 			{
-				readyAdUnits.Add(adUnitId);
-			}
-			Console.WriteLine("[MoPub] ad ready: " + adUnitId + (testMode ? " (test ad)" : ""));
-			if (AdLoadedEvent != null)
-				AdLoadedEvent(adUnitId);
+				if (!readyAdUnits.Contains(adUnitId))
+				{
+					readyAdUnits.Add(adUnitId);
+				}
+				Console.WriteLine("[MoPub] ad ready: " + adUnitId + (testMode ? " (test ad)" : ""));
+				if (AdLoadedEvent != null)
+					AdLoadedEvent(adUnitId);
+			});
 		}
 
 		public static bool IsAdReady(string adUnitId)

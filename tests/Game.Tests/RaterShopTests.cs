@@ -125,8 +125,13 @@ namespace Game.Tests
 				Assert.True(video.shown);
 				ShineAdColony shine = video.GetComponentInChildren<ShineAdColony>();
 				Assert.True(shine.started);
+				// The ad came on a later frame, after the shop's button listened: it comes up in the shop.
+				InstantVideoTop top = GameObject.Find("ShopVideoButton").GetComponent<InstantVideoTop>();
+				Assert.True(Runner.Tap("ShopButton"));
 				Engine.Run(2);
+				Assert.Equal(top.yMoveOffset, top.transform.localPosition.y, 0);
 				Assert.NotEqual(0f, shine.shine.localPosition.x);
+				Runner.Back();
 
 				Assert.True(Runner.Tap("VideoButton"));
 				Assert.Equal(50, Global.Currency);
