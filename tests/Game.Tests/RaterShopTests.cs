@@ -65,8 +65,11 @@ namespace Game.Tests
 			Assert.True(rater.raterWindow.activeSelf);
 			Assert.True(Runner.Tap("RateHigh"));
 			Assert.True(rater.thanksWindow.activeSelf);
-			GoogleAnalyticsV4.LoggedEvent reported = GoogleAnalyticsV4.instance.events[GoogleAnalyticsV4.instance.events.Count - 1];
+			// The store page pauses the game; the player's return on the next frame is reported once.
+			int count = GoogleAnalyticsV4.instance.events.Count;
+			GoogleAnalyticsV4.LoggedEvent reported = GoogleAnalyticsV4.instance.events[count - 2];
 			Assert.Equal("AppRater High", reported.category + " " + reported.action);
+			Assert.Equal("CameBackAfterHigh", GoogleAnalyticsV4.instance.events[count - 1].action);
 
 			TestGame.Restart(prefs, "Loader");
 			PlayedGames(2);
@@ -120,7 +123,15 @@ namespace Game.Tests
 				Engine.Run(2);
 				InstantVideo video = GameObject.Find("VideoButton").GetComponent<InstantVideo>();
 				Assert.True(video.shown);
-				Assert.True(video.GetComponentInChildren<ShineAdColony>().started);
+				ShineAdColony shine = video.GetComponentInChildren<ShineAdColony>();
+				Assert.True(shine.started);
+				// The ad came on a later frame, after the shop's button listened: it comes up in the shop.
+				InstantVideoTop top = GameObject.Find("ShopVideoButton").GetComponent<InstantVideoTop>();
+				Assert.True(Runner.Tap("ShopButton"));
+				Engine.Run(2);
+				Assert.Equal(top.yMoveOffset, top.transform.localPosition.y, 0);
+				Assert.NotEqual(0f, shine.shine.localPosition.x);
+				Runner.Back();
 
 				Assert.True(Runner.Tap("VideoButton"));
 				Assert.Equal(50, Global.Currency);
