@@ -12,9 +12,20 @@ namespace Game.Tests
 	/// </summary>
 	public static class TestGame
 	{
+		/// <summary>
+		/// The run's one prefs file, written afresh by each test and deleted when the run ends.
+		/// </summary>
+		static readonly string path = NewPrefsFile();
+
+		static string NewPrefsFile()
+		{
+			string file = Path.GetTempFileName();
+			System.AppDomain.CurrentDomain.ProcessExit += delegate { File.Delete(file); };
+			return file;
+		}
+
 		public static string Start(string scene, params string[] prefs)
 		{
-			string path = Path.GetTempFileName();
 			File.WriteAllLines(path, prefs);
 			Restart(path, scene);
 			return path;
