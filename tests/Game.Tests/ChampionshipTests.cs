@@ -39,7 +39,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChampionshipRunsFromTheGroupToTheTitleThroughTheMenu()
 		{
-			TestGame.Start("Menu");
+			string prefs = TestGame.Start("Menu");
 			Engine.Run(1);
 			TapAll("SingleButton", "ChampButton");
 			Engine.Run(3);
@@ -61,8 +61,16 @@ namespace Game.Tests
 			Assert.Same(Global.nations[2], Global.matchInfo.player);
 			Assert.Same(championship.group[1].nation, Global.matchInfo.opponent);
 
-			Assert.False(championship.AdvancePhase(5, 0));
-			Application.LoadLevel("Menu");
+			// The match played to its end: every player's shot a goal, every computer's shot saved.
+			GameControllerPenalty match = TestGame.Find<GameControllerPenalty>();
+			for (int turn = 0; turn < 10; turn++)
+			{
+				match.BallHit(match.ui.matchStatus.playerBalls.text.Contains("[") ? GameTrigger.Type.Goal : GameTrigger.Type.Keeper);
+				Engine.Run(1.3f);
+			}
+			Engine.Run(3);
+			Assert.Equal(5, Global.Currency);
+			TapAll("BackToMenu");
 			Engine.Run(1);
 			string screen = Runner.Screen();
 			Assert.Contains("Row1Team: Spain", screen);
@@ -77,8 +85,13 @@ namespace Game.Tests
 			Assert.Contains("LadderTeams: Spain - ", BackToMenu());
 			Assert.True(championship.AdvancePhase(2, 1));
 			Assert.Contains("WonTeam: Spain", BackToMenu());
+			Assert.False(championship.AdvancePhase(2, 1));
 			Assert.Equal(0, Global.unlockedTrophy);
 			TapAll("WonNext");
+			Engine.Run(1);
+			Assert.Contains("Trophy1Model: Cup 1", Runner.Screen());
+
+			TestGame.Restart(prefs, "Menu");
 			Engine.Run(1);
 			Assert.Contains("Trophy1Model: Cup 1", Runner.Screen());
 		}
@@ -154,10 +167,9 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(false, 1, 3, false, -1)]
-		[InlineData(true, 3, 0, true, 0)]
-		[InlineData(true, 0, 3, true, -1)]
-		public void KnockoutLossEndsItAndOnlyTheFinalGivesTheEndFlag(bool inFinal, int playerGoals, int opponentGoals, bool ended, int trophy)
+		[InlineData(false)]
+		[InlineData(true)]
+		public void KnockoutLossEndsItAndOnlyTheFinalGivesTheEndFlag(bool inFinal)
 		{
 			TestGame.Start("Menu");
 			ChampionshipInfo championship = WinGroup(1);
@@ -166,10 +178,10 @@ namespace Game.Tests
 				Assert.False(championship.AdvancePhase(2, 1));
 				Assert.Equal("Final", championship.GetPhaseName());
 			}
-			Assert.Equal(ended, championship.AdvancePhase(playerGoals, opponentGoals));
+			Assert.Equal(inFinal, championship.AdvancePhase(1, 3));
 			Assert.True(championship.IsOver());
-			Assert.Equal(trophy == 0, championship.isWon);
-			Assert.Equal(trophy, Global.unlockedTrophy);
+			Assert.False(championship.isWon);
+			Assert.Equal(-1, Global.unlockedTrophy);
 			Assert.Null(ChampionshipInfo.CreateAndLoad());
 		}
 
@@ -197,25 +209,6 @@ namespace Game.Tests
 			TapAll("ChampContinue");
 			Engine.Run(1);
 			Assert.Contains("LadderTeams: Italy - " + saved.GetOpponent().name, Runner.Screen());
-		}
-
-		[Fact]
-		public void TitleRaisesTheTrophyOnceAndTheNextLaunchKeepsIt()
-		{
-			string prefs = TestGame.Start("Menu");
-			ChampionshipInfo championship = WinGroup(0);
-			championship.AdvancePhase(3, 0);
-			Assert.True(championship.AdvancePhase(3, 0));
-			Assert.False(championship.AdvancePhase(3, 0));
-			Assert.Equal(0, Global.unlockedTrophy);
-
-			TestGame.Restart(prefs, "Menu");
-			Engine.Run(1);
-			Assert.Equal(0, Global.unlockedTrophy);
-			TapAll("TrophyButton");
-			MMControl control = TestGame.Find<MMControl>();
-			Assert.NotSame(control.cups[0].lockedMaterial, control.cups[0].cupPrefab.sharedMaterial);
-			Assert.Same(control.cups[1].lockedMaterial, control.cups[1].cupPrefab.sharedMaterial);
 		}
 	}
 }
