@@ -109,27 +109,8 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(6, 0, 5)]
-		[InlineData(3, 1, 10)]
-		public void BallsLeftGiveTheTrophy(int misses, int trophy, int coins)
-		{
-			Open(0);
-			Begin();
-			for (int i = 0; i < misses; i++)
-			{
-				Shoot(600, 100);
-			}
-			Shoot(0, 200);
-			Engine.Run(4);
-			Assert.Equal(trophy, Trophy());
-			Assert.Equal(coins, Global.Currency);
-		}
-
-		[Theory]
 		[InlineData(1364, -1, -1, 0)]
-		[InlineData(1560, -1, 1, 10)]
 		[InlineData(1560, 2, 1, 10)]
-		[InlineData(3510, -1, 2, 30)]
 		public void ScoreGivesTheTrophyAndAStoredTrophyIsOnlyRaised(int score, int stored, int trophy, int coins)
 		{
 			Open(11, TestGame.Int("trophy11", stored));

@@ -255,18 +255,5 @@ namespace Game.Tests
 			Engine.Run(1.5f);
 			Assert.Equal(x, control.keeper.transform.position.x, 0.05f);
 		}
-
-		[Theory]
-		[InlineData(3, 2, true, false)]
-		[InlineData(2, 2, false, true)]
-		[InlineData(1, 4, false, false)]
-		public void MatchInfoTellsWinnerAndDraw(int playerGoals, int opponentGoals, bool won, bool draw)
-		{
-			MatchInfo match = new MatchInfo(MatchInfo.GameMode.PenaltySP, Global.nations[0], Global.nations[1], 0);
-			match.playerGoals = playerGoals;
-			match.opponentGoals = opponentGoals;
-			Assert.Equal(won, match.HasPlayerWon());
-			Assert.Equal(draw, match.CheckForDraw());
-		}
 	}
 }

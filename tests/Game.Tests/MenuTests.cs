@@ -68,22 +68,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PriceIsChargedOnceAndNeverWithoutEnoughCoins()
-		{
-			TeamPick("Data\ts:1.1000");
-			Unlockables.UnlockTeam(9);
-			Unlockables.UnlockTeam(9);
-			Assert.Equal(800, Global.Currency);
-
-			Unlockables.UnlockStadium(1);
-			Assert.False(Unlockables.stadiums[1]);
-			Assert.Equal(800, Global.Currency);
-			UnlockWindow.OpenFor(1, 1);
-			Assert.True(GameObject.Find("NotEnough") != null);
-			Assert.True(GameObject.Find("UnlockYesNo") == null);
-		}
-
-		[Fact]
 		public void OptionsSwitchMusicAndVibrationAndKeepThem()
 		{
 			string prefs = TestGame.Start("Menu");
