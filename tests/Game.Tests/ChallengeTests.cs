@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -16,17 +17,25 @@ namespace Game.Tests
 		static GameControllerChallenge control;
 
 		/// <summary>
-		/// The challenge as ChallengePane starts it, in its mode's stadium, loaded over a first scene
-		/// whose scripts never run a frame; returns the goal popup.
+		/// The challenge as the menu opens it from its mode's card, which plays the newest unlocked
+		/// challenge of the mode: this one, unless the prefs unlock another; returns the goal popup.
 		/// </summary>
 		static string Open(int challenge, params string[] prefs)
 		{
-			TestGame.Start("Loader", prefs);
-			int stadium = new int[] { 3, 1, 2 }[challenge / 11];
-			Global.matchInfo = new MatchInfo(MatchInfo.GameMode.ChallengeSP, Global.nations[0], Global.nations[1], stadium - 1);
-			Global.matchInfo.challengeNum = challenge;
-			Engine.LoadScene("Stadium0" + stadium);
+			TestGame.Start("Menu", new string[] { TestGame.Int("unlockedChallenge", challenge) }.Concat(prefs).ToArray());
 			Engine.Run(1);
+			Assert.True(Runner.Tap("ChallengeButton"));
+			Engine.Run(1);
+			// A tap on a side card brings it to the middle; a tap on the middle card picks it.
+			string card = new string[] { "BallsLimitCard", "OnlyTimeCard", "BallsAndTimeCard" }[challenge / 11];
+			if (challenge >= 11)
+			{
+				Assert.True(Runner.Tap(card));
+				Engine.Run(1);
+			}
+			Assert.True(Runner.Tap(card));
+			Engine.Run(1);
+			Assert.Equal(challenge, Global.matchInfo.challengeNum);
 			ui = TestGame.Find<SPUIControl>();
 			control = TestGame.Find<GameControllerChallenge>();
 			return Runner.Screen();
@@ -125,7 +134,7 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(2, 5, 5, "Stadium03", 3)]
+		[InlineData(10, 15, 15, "Stadium01", 11)]
 		[InlineData(10, 10, 11, "Stadium01", 11)]
 		[InlineData(11, 11, 12, "Stadium01", 12)]
 		[InlineData(32, 32, 32, "Menu", 32)]
