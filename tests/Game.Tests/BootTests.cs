@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Host;
 using MIVEFEN.MoPub.Implementation;
 using MIVEFEN.MoPubLib;
@@ -27,6 +30,68 @@ namespace Game.Tests
 			Engine.Run(1);
 			Assert.Equal("Menu", Application.loadedLevelName);
 			Assert.Equal(2, PlayerPrefs.GetInt("numberLaunch"));
+		}
+
+		/// <summary>
+		/// The policy's text comes through the proxy setting, as the README starts the game: first
+		/// with no server on the proxy's port, then with the policy server there.
+		/// </summary>
+		[Fact]
+		public void PolicyStartShowsTheErrorWithNoServerAndTheServersParagraphsWithOne()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+			string prefs = TestGame.Start("Boot");
+			Engine.Run(1);
+			Assert.True(Runner.Tap("PolicyStart"));
+			Assert.Contains("PolicyError: No internet connection.", Runner.Screen());
+
+			Thread server = new Thread(delegate() { global::Program.Main(new string[] { port.ToString() }); });
+			server.IsBackground = true;
+			server.Start();
+			while (!Answers(port))
+			{
+				Thread.Sleep(10);
+			}
+			TestGame.Restart(prefs, "Boot");
+			Engine.Run(1);
+			Assert.True(Runner.Tap("PolicyStart"));
+			Engine.Run(1);
+			string screen = Runner.Screen();
+			Assert.DoesNotContain("PolicyError", screen);
+			Assert.Contains("Paragraph(Clone): Privacy Policy", screen);
+			Assert.Contains("Paragraph(Clone): This game collects no personal information", screen);
+		}
+
+		static bool Answers(int port)
+		{
+			try
+			{
+				new TcpClient("127.0.0.1", port).Dispose();
+				return true;
+			}
+			catch (SocketException)
+			{
+				return false;
+			}
+		}
+
+		[Fact]
+		public void DebugOverlayAddsAGameThatTheAdStepCountsOn()
+		{
+			TestGame.Start("Menu", TestGame.Int("numberLaunch", 2));
+			Runner.Options.debug = true;
+			Engine.LoadScene("Menu");
+			Engine.Run(1);
+			Assert.True(Runner.Press("+1 InGameCount"));
+			Assert.Contains("InGameCount: 1", Runner.Screen());
+			Application.LoadLevel("Loader");
+			Engine.Run(1);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Equal(2, MIVEFEN.MoPub.Implementation.SessionInfo.GameCounter);
 		}
 
 		[Fact]
