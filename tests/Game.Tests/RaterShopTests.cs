@@ -134,22 +134,6 @@ namespace Game.Tests
 			}
 		}
 
-		[Theory]
-		[InlineData(ConditionOperator.GEqualThan, 3, true)]
-		[InlineData(ConditionOperator.GreaterThan, 3, false)]
-		[InlineData(ConditionOperator.Equal, 4, false)]
-		[InlineData(ConditionOperator.LEqualThan, 3, true)]
-		[InlineData(ConditionOperator.LessThan, 3, false)]
-		public void EachConditionOperatorComparesTheValueWithTheSettingsThreshold(ConditionOperator op, int value, bool passes)
-		{
-			AppRaterController.Init();
-			AppRaterController.SetRaterHasRatedFunc(delegate { return false; });
-			AppRaterController.SetRaterHasSkippedTooMuchTimes(delegate { return false; });
-			AppRaterController.SetRaterWindowReadinessGetter(delegate { return true; });
-			AppRaterController.SetCondition("apprater_cond_game_counter", delegate { return value; }, op);
-			Assert.Equal(passes ? RaterShowResult.Ok : RaterShowResult.ConditionNotMet, AppRaterController.CanShowRaterForTrigger(Trigger));
-		}
-
 		[Fact]
 		public void RatingLaterMaxSkipsTimesDisablesTheRaterForGood()
 		{

@@ -15,7 +15,6 @@ namespace MIVEFEN.MoPubLib
 		private static bool listeningToNetwork;
 		private static bool networkConnected;
 
-		public static event Action InterstitialShownEvent;
 		public static event Action InterstitialDismissedEvent;
 		public static event Action InterstitialReceiveFailedEvent;
 		public static event Action RewardedVideoReceivedEvent;
@@ -33,7 +32,6 @@ namespace MIVEFEN.MoPubLib
 		private string adIdBanner;
 		private bool testMode;
 		private bool interstitialsInitialized;
-		private bool bannerInitialized;
 		private bool videosInitialized;
 
 		private int inGameChances;
@@ -92,7 +90,6 @@ namespace MIVEFEN.MoPubLib
 			this.adIdBanner = adIdBanner;
 			this.testMode = testMode;
 			this.interstitialsInitialized = initializeInterstitials;
-			this.bannerInitialized = initializeBanner;
 			this.videosInitialized = initializeVideos;
 
 			networkConnected = Application.internetReachability != NetworkReachability.NotReachable;
@@ -263,10 +260,6 @@ namespace MIVEFEN.MoPubLib
 		private static void AdShown(string adUnitId)
 		{
 			AdManagerBase<T> manager = Instance;
-			if (manager.IsInterstitialUnit(adUnitId) && InterstitialShownEvent != null)
-			{
-				InterstitialShownEvent();
-			}
 			if (manager.IsRewardedUnit(adUnitId) && RewardedVideoShownEvent != null)
 			{
 				RewardedVideoShownEvent();

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Notifications;
 using UnityEngine;
 
@@ -7,24 +6,23 @@ namespace MIVEFEN.Notifications.Internal
 {
 	/// <summary>
 	/// Base of a scene's local notifications: it makes Notification objects and hands them to the
-	/// device's scheduler, keeping those it set this run.
+	/// device's scheduler.
 	/// </summary>
 	public abstract class NotificationsBase<T> : MonoBehaviour where T : NotificationsBase<T>
 	{
-		protected List<Notification> notifications;
-
+		/// <summary>
+		/// The device's scheduler needs no setting up, and nothing is kept here.
+		/// </summary>
 		protected void InitInternal()
 		{
-			notifications = new List<Notification>();
 		}
 
 		/// <summary>
-		/// Forgets the notifications set this run; alsoScheduled also cancels every one the device
-		/// holds, including those of earlier launches.
+		/// alsoScheduled cancels every notification the device holds, including those of earlier
+		/// launches.
 		/// </summary>
 		protected void RemoveAll(bool alsoScheduled)
 		{
-			notifications.Clear();
 			if (alsoScheduled)
 			{
 				LocalNotifications.CancelAll();
@@ -34,7 +32,6 @@ namespace MIVEFEN.Notifications.Internal
 		protected void SetRepeatingNotification(int id, DateTime timeToFire, long millisToRepeat, string status, string title, string content)
 		{
 			Notification notification = new Notification(id, id.ToString(), timeToFire, millisToRepeat, status, title, content);
-			notifications.Add(notification);
 			LocalNotifications.Schedule(notification.Id, notification.TimeToFire, notification.MillisToRepeat, notification.Status, notification.Title, notification.Content);
 		}
 	}

@@ -8,11 +8,7 @@ namespace MIVEFEN.Rater.Controller
 {
 	public enum ConditionOperator
 	{
-		GEqualThan,
-		GreaterThan,
-		Equal,
-		LEqualThan,
-		LessThan
+		GEqualThan
 	}
 
 	public enum RaterShowResult
@@ -73,12 +69,11 @@ namespace MIVEFEN.Rater.Controller
 		{
 			public string key;
 			public Func<int> getter;
-			public ConditionOperator op;
 			public int threshold;
 
 			public bool Passes()
 			{
-				return Compare(getter(), op, threshold);
+				return getter() >= threshold;
 			}
 		}
 
@@ -109,14 +104,14 @@ namespace MIVEFEN.Rater.Controller
 		}
 
 		/// <summary>
-		/// The condition passes when getter() compared by op with the threshold under key holds.
+		/// The condition passes while getter() is at least the threshold under key (op is
+		/// GEqualThan, the one operator).
 		/// </summary>
 		public static void SetCondition(string key, Func<int> getter, ConditionOperator op)
 		{
 			Condition condition = new Condition();
 			condition.key = key;
 			condition.getter = getter;
-			condition.op = op;
 			condition.threshold = int.Parse(ParameterManager.Instance.Get(key));
 			conditions.Add(condition);
 		}
@@ -192,46 +187,12 @@ namespace MIVEFEN.Rater.Controller
 			for (int i = 0; i < conditions.Count; i++)
 			{
 				Condition condition = conditions[i];
-				text.Append("\n").Append(condition.key).Append(": ").Append(condition.getter()).Append(" ").Append(OperatorSymbol(condition.op)).Append(" ").Append(condition.threshold).Append(condition.Passes() ? " passes" : " fails");
+				text.Append("\n").Append(condition.key).Append(": ").Append(condition.getter()).Append(" >= ").Append(condition.threshold).Append(condition.Passes() ? " passes" : " fails");
 			}
 			text.Append("\nRated: ").Append(hasRatedFunc());
 			text.Append("\nSkipped too many times: ").Append(hasSkippedTooMuchTimesFunc());
 			text.Append("\nWindow ready: ").Append(windowReadinessGetter());
 			return text.ToString();
-		}
-
-		private static bool Compare(int value, ConditionOperator op, int threshold)
-		{
-			switch (op)
-			{
-				case ConditionOperator.GEqualThan:
-					return value >= threshold;
-				case ConditionOperator.GreaterThan:
-					return value > threshold;
-				case ConditionOperator.Equal:
-					return value == threshold;
-				case ConditionOperator.LEqualThan:
-					return value <= threshold;
-				default:
-					return value < threshold;
-			}
-		}
-
-		private static string OperatorSymbol(ConditionOperator op)
-		{
-			switch (op)
-			{
-				case ConditionOperator.GEqualThan:
-					return ">=";
-				case ConditionOperator.GreaterThan:
-					return ">";
-				case ConditionOperator.Equal:
-					return "==";
-				case ConditionOperator.LEqualThan:
-					return "<=";
-				default:
-					return "<";
-			}
 		}
 	}
 }
