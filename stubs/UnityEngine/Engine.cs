@@ -328,7 +328,7 @@ namespace UnityEngine
 						{
 							Messages.Call(script, "OnDisable", null);
 						}
-						Scheduler.StopCoroutines(script, null, null);
+						Scheduler.StopCoroutines(script, null);
 					}
 				}
 			}

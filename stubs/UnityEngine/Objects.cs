@@ -199,7 +199,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public void SetActive(bool value)
@@ -308,11 +307,6 @@ namespace UnityEngine
 			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			SendMessage(methodName, null, options);
@@ -369,18 +363,11 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public Animation animation { get { return owner.animation; } }
-		public Collider collider { get { return owner.collider; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -399,11 +386,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return enabledValue && owner.activeInHierarchy; }
-		}
 	}
 
 	/// <summary>
@@ -420,19 +402,9 @@ namespace UnityEngine
 			Engine.Scheduler.AddInvoke(this, methodName, time);
 		}
 
-		public void CancelInvoke()
-		{
-			Engine.Scheduler.CancelInvoke(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			Engine.Scheduler.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.Scheduler.IsInvoking(this, methodName);
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -458,7 +430,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName)
 		{
-			Engine.Scheduler.StopCoroutines(this, methodName, null);
+			Engine.Scheduler.StopCoroutines(this, methodName);
 		}
 
 		public void StopCoroutine(Coroutine routine)
@@ -467,21 +439,6 @@ namespace UnityEngine
 			{
 				routine.stopped = true;
 			}
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Engine.Scheduler.StopCoroutines(this, null, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.Scheduler.StopCoroutines(this, null, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

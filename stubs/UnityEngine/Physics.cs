@@ -8,40 +8,22 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Impulse
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1;
 		public bool useGravity = true;
 		public bool isKinematic;
-		internal Vector3 force;
 
-		public void AddForce(Vector3 force)
-		{
-			AddForce(force, ForceMode.Force);
-		}
-
+		/// <summary>
+		/// An impulse, the one mode the game uses, changes the velocity at once by force / mass.
+		/// </summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.Impulse)
-			{
-				velocity += force / mass;
-			}
-			else if (mode == ForceMode.VelocityChange)
-			{
-				velocity += force;
-			}
-			else
-			{
-				this.force += mode == ForceMode.Force ? force / mass : force;
-			}
+			velocity += force / mass;
 		}
 	}
 
@@ -86,8 +68,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
@@ -153,8 +133,6 @@ namespace UnityEngine
 				{
 					body.velocity += gravity * dt;
 				}
-				body.velocity += body.force * dt;
-				body.force = Vector3.zero;
 				Vector3 start = body.transform.position;
 				Vector3 end = start + body.velocity * dt;
 				body.transform.position = end;
@@ -235,16 +213,6 @@ namespace UnityEngine
 				}
 			}
 			return true;
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, Mathf.Infinity, -1);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(ray, out hitInfo, distance, -1);
 		}
 
 		/// <summary>

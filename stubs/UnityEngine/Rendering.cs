@@ -100,25 +100,14 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public class AudioClip : Object
-	{
-	}
-
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 		public bool isPlaying;
 
 		public void Play()
 		{
 			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 	}
 
@@ -275,12 +264,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			bools[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			bool value;
-			return bools.TryGetValue(name, out value) && value;
 		}
 	}
 }

@@ -68,11 +68,6 @@ namespace UnityEngine
 			invocations.RemoveAll(delegate(Invocation i) { return i.target == target && (methodName == null || i.methodName == methodName); });
 		}
 
-		internal bool IsInvoking(MonoBehaviour target, string methodName)
-		{
-			return invocations.Exists(delegate(Invocation i) { return i.target == target && i.methodName == methodName; });
-		}
-
 		/// <summary>
 		/// Calls the invokes that were due when the pass began, earliest first.
 		/// </summary>
@@ -116,11 +111,11 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		internal void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine)
+		internal void StopCoroutines(MonoBehaviour owner, string methodName)
 		{
 			foreach (Coroutine coroutine in coroutines)
 			{
-				if (coroutine.owner == owner && (methodName == null || coroutine.methodName == methodName) && (routine == null || coroutine.routine == routine))
+				if (coroutine.owner == owner && (methodName == null || coroutine.methodName == methodName))
 				{
 					coroutine.stopped = true;
 				}
@@ -130,7 +125,7 @@ namespace UnityEngine
 		internal void Forget(MonoBehaviour owner)
 		{
 			CancelInvoke(owner, null);
-			StopCoroutines(owner, null, null);
+			StopCoroutines(owner, null);
 		}
 
 		internal void RunCoroutines()

@@ -12,17 +12,13 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None,
-		Escape,
-		Space,
-		Return
+		Escape
 	}
 
 	public enum TouchPhase
 	{
 		Began,
 		Moved,
-		Stationary,
 		Ended,
 		Canceled
 	}
@@ -30,25 +26,19 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
 	public enum RuntimePlatform
 	{
 		OSXEditor,
-		WindowsEditor,
-		LinuxPlayer,
-		Android,
-		IPhonePlayer
+		LinuxPlayer
 	}
 
 	public enum ThreadPriority
 	{
 		Low,
-		BelowNormal,
-		Normal,
-		High
+		Normal
 	}
 
 	public sealed class SleepTimeout
@@ -111,7 +101,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -226,7 +215,6 @@ namespace UnityEngine
 		public float progress;
 		public bool isDone;
 		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	/// <summary>
@@ -377,8 +365,6 @@ namespace UnityEngine
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 
 		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
 
 		public static int NameToLayer(string layerName)
 		{

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World,
-		Self
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -30,8 +24,6 @@ namespace UnityEngine
 		{
 			get { return parentTransform == null ? this : parentTransform.root; }
 		}
-
-		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index)
 		{
@@ -67,11 +59,6 @@ namespace UnityEngine
 				current = next;
 			}
 			return current;
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -157,34 +144,17 @@ namespace UnityEngine
 			set { localRotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
+		/// <summary>
+		/// Moves along the object's own axes.
+		/// </summary>
 		public void Translate(float x, float y, float z)
 		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? rotation * translation : translation;
+			position += rotation * new Vector3(x, y, z);
 		}
 
 		public void Rotate(Vector3 eulerAngles)
