@@ -9,7 +9,6 @@ namespace Unibill
 	public enum UnibillState
 	{
 		SUCCESS,
-		SUCCESS_WITH_ERRORS,
 		CRITICAL_ERROR
 	}
 
@@ -54,9 +53,6 @@ namespace Unibill
 		/// </summary>
 		public static bool paymentsAccepted = false;
 
-		/// <summary>Ids of the purchases completed since the last clearTransactions.</summary>
-		public static List<string> transactions = new List<string>();
-
 		private static Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
 
 		public static void Initialise()
@@ -66,9 +62,11 @@ namespace Unibill
 				onBillerReady(UnibillState.SUCCESS);
 		}
 
+		/// <summary>
+		/// No transaction log is kept here, so there is nothing to clear but the report.
+		/// </summary>
 		public static void clearTransactions()
 		{
-			transactions.Clear();
 			Console.WriteLine("[Unibill] transactions cleared");
 		}
 
@@ -90,7 +88,6 @@ namespace Unibill
 		{
 			if (paymentsAccepted)
 			{
-				transactions.Add(item.Id);
 				Console.WriteLine("[Unibill] purchase " + item.Id + " paid");
 				if (onPurchaseCompleteEvent != null)
 					onPurchaseCompleteEvent(new PurchaseEvent(item));

@@ -15,7 +15,6 @@ public class iTween : MonoBehaviour
 	{
 		linear,
 		easeInSine,
-		easeOutSine,
 		easeInOutSine,
 		easeInBack,
 		easeOutBack,
@@ -510,8 +509,6 @@ public class iTween : MonoBehaviour
 				return t;
 			case EaseType.easeInSine:
 				return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-			case EaseType.easeOutSine:
-				return Mathf.Sin(t * Mathf.PI / 2f);
 			case EaseType.easeInOutSine:
 				return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
 			case EaseType.easeInBack:
