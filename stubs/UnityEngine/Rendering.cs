@@ -100,25 +100,14 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public class AudioClip : Object
-	{
-	}
-
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 		public bool isPlaying;
 
 		public void Play()
 		{
 			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 	}
 
@@ -235,12 +224,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode
-	{
-		Once,
-		Loop
-	}
-
 	[Serializable]
 	public class AnimationState
 	{
@@ -250,7 +233,6 @@ namespace UnityEngine
 		public float speed = 1;
 		public float time;
 		public bool enabled;
-		public WrapMode wrapMode = WrapMode.Once;
 	}
 
 	/// <summary>
@@ -268,11 +250,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator()
 		{
 			return states.GetEnumerator();
-		}
-
-		public bool isPlaying
-		{
-			get { return states.Exists(delegate(AnimationState s) { return s.enabled; }); }
 		}
 
 		public bool IsPlaying(string name)
@@ -312,14 +289,6 @@ namespace UnityEngine
 			Play(name);
 		}
 
-		public void Stop()
-		{
-			foreach (AnimationState state in states)
-			{
-				state.enabled = false;
-			}
-		}
-
 		internal void Advance(float deltaTime)
 		{
 			if (!enabled)
@@ -331,7 +300,7 @@ namespace UnityEngine
 				if (state.enabled)
 				{
 					state.time += deltaTime * state.speed;
-					if (state.wrapMode == WrapMode.Once && state.time >= state.length)
+					if (state.time >= state.length)
 					{
 						state.time = state.length;
 						state.enabled = false;
@@ -349,12 +318,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			bools[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			bool value;
-			return bools.TryGetValue(name, out value) && value;
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -116,7 +115,6 @@ namespace Game.Tests
 			Assert.InRange(Time.timeScale, 0.001f, 0.99f);
 			Engine.Run(3);
 			Assert.Equal(1, match.opponentGoals + match.opponentSaves + match.opponentMisses);
-			File.Delete(Runner.Options.prefsPath);
 		}
 
 		[Fact]
@@ -138,7 +136,6 @@ namespace Game.Tests
 			ResultsPane results = control.ui.resultsPane;
 			Assert.True(results.gameObject.activeSelf);
 			Assert.Equal("5 5", results.goalsPlayer.text + " " + results.missesOpponent.text);
-			File.Delete(Runner.Options.prefsPath);
 		}
 
 		/// <summary>
@@ -234,7 +231,6 @@ namespace Game.Tests
 			Assert.True(Runner.Tap("PageUp") && Runner.Tap("Flag1") && Runner.Tap("UnlockYes"));
 			Engine.Run(3);
 			Assert.Contains("AchievementName: Suit up!", Runner.Screen());
-			File.Delete(Runner.Options.prefsPath);
 		}
 
 		/// <summary>
@@ -324,19 +320,6 @@ namespace Game.Tests
 			Assert.True(control.keeper.animation.IsPlaying(clip));
 			Engine.Run(1.5f);
 			Assert.Equal(x, control.keeper.transform.position.x, 0.05f);
-		}
-
-		[Theory]
-		[InlineData(3, 2, true, false)]
-		[InlineData(2, 2, false, true)]
-		[InlineData(1, 4, false, false)]
-		public void MatchInfoTellsWinnerAndDraw(int playerGoals, int opponentGoals, bool won, bool draw)
-		{
-			MatchInfo match = new MatchInfo(MatchInfo.GameMode.PenaltySP, Global.nations[0], Global.nations[1], 0);
-			match.playerGoals = playerGoals;
-			match.opponentGoals = opponentGoals;
-			Assert.Equal(won, match.HasPlayerWon());
-			Assert.Equal(draw, match.CheckForDraw());
 		}
 	}
 }

@@ -50,7 +50,6 @@ namespace UnityEngine.UI
 	public class Scrollbar : Behaviour
 	{
 		public float size = 1;
-		public float value;
 	}
 
 	/// <summary>
