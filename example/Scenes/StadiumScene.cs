@@ -37,6 +37,7 @@ namespace Host
 			shadows.playerShadow = Make.Prefab("PlayerShadow").transform;
 			init.shadowController = shadows;
 			init.fingerPrefab = Make.Prefab("TutorialFinger").transform;
+			Make.Renderer(init.fingerPrefab.gameObject).sharedMaterial = Make.Picture("Finger");
 			init.fadeForTutorialPrefab = Make.Prefab("TutorialFade");
 			Make.Obj("Arrow", init.fadeForTutorialPrefab.transform);
 			Goal(root.transform);
