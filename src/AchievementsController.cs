@@ -222,10 +222,10 @@ public class AchievementsController : MonoBehaviour
 			
 			for(int i=0;i<penalty.Length;i++)
 			{
-				// A saved string shorter than the array returns from the whole method, so groups
-				// loaded after this one keep their current state.
+				// A saved string shorter than the array ends this group's loop; its later
+				// achievements keep their current state, and the next groups still load.
 				if(i >= tempArray.Length)
-					return;
+					break;
 				
 				if(tempArray[i] == "1")
 					penalty[i].IsUnlocked = true;
@@ -241,7 +241,7 @@ public class AchievementsController : MonoBehaviour
 			for(int i=0;i<challenge.Length;i++)
 			{
 				if(i >= tempArray.Length)
-					return;
+					break;
 				
 				if(tempArray[i] == "1")
 					challenge[i].IsUnlocked = true;

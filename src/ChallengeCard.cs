@@ -82,7 +82,7 @@ public class ChallengeCard : MonoBehaviour
             if (transform.localPosition.x == 0 && !control.challengeCards[index].isLocked)
                 control.control.GoToPick(index);
             else
-                StartCoroutine(SetAtZero());
+                StartCoroutine("SetAtZero");
         }
     }
 
@@ -99,13 +99,13 @@ public class ChallengeCard : MonoBehaviour
         {
             control.ActualPosition -= 0.04f;
             yield return new WaitForSeconds(0.00001f);
-            StartCoroutine(SetAtZero());
+            StartCoroutine("SetAtZero");
         }
         else if (transform.localPosition.x < -1)
         {
             control.ActualPosition += 0.04f;
             yield return new WaitForSeconds(0.00001f);
-            StartCoroutine(SetAtZero());
+            StartCoroutine("SetAtZero");
         }
         else
         {

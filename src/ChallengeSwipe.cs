@@ -73,7 +73,7 @@ public class ChallengeSwipe : MonoBehaviour
         // Presses over 0.15 s are swipes and snap. Shorter ones are taps, handled by
         // ChallengeCard.
         if (Time.time - time > .15f)
-            StartCoroutine(SetAtNearest());
+            StartCoroutine("SetAtNearest");
     }
 
     public System.Collections.IEnumerator SetAtNearest()
@@ -84,13 +84,13 @@ public class ChallengeSwipe : MonoBehaviour
         {
             actualPosition -= 0.004f;
             yield return new WaitForSeconds(0.00001f);
-            StartCoroutine(SetAtNearest());
+            StartCoroutine("SetAtNearest");
         }
         else if (actualPosition - Mathf.RoundToInt(actualPosition) < -0.01)
         {
             actualPosition += 0.004f;
             yield return new WaitForSeconds(0.00001f);
-            StartCoroutine(SetAtNearest());
+            StartCoroutine("SetAtNearest");
         }
         else
         {

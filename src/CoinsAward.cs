@@ -103,6 +103,11 @@ public class CoinsAward : MonoBehaviour
 
 	public void AwardPlayer(int amount)
 	{
+		// An award still playing stops first, so it can't move or destroy the new award's coins.
+		if (this.award != null)
+		{
+			base.StopCoroutine(this.award);
+		}
 		this.SetupVault();
 		this.number = amount;
 		base.gameObject.SetActive(true);
@@ -127,7 +132,7 @@ public class CoinsAward : MonoBehaviour
 		{
 			this.control.SetActive(true);
 		}
-		base.StartCoroutine(this.StartAnimation(this.number));
+		this.award = base.StartCoroutine(this.StartAnimation(this.number));
 	}
 
 	public GameObject control;
@@ -141,4 +146,6 @@ public class CoinsAward : MonoBehaviour
 	private int number;
 
 	private Transform[] list;
+
+	private Coroutine award;
 }

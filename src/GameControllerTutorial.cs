@@ -54,6 +54,7 @@ public class GameControllerTutorial : GameControllerPenalty {
 	{
 		Reset();
 		shotResult = ShotResult.InProgress;
+		turnEnded = false;
 		ui.slider.SlideBack(0);
 		ui.swipeCanvas.SetActive(true);
 
@@ -86,8 +87,9 @@ public class GameControllerTutorial : GameControllerPenalty {
 	{
 
 		// A gate hit schedules TurnTimeout; cancelling it keeps the result popup from being shown
-		// twice.
+		// twice. The turn ends with the result, so a ball still moving can't give a second one.
 		CancelInvoke("TurnTimeout");
+		turnEnded = true;
 		
 		ui.shotResultPopup.Play (shotResult, currentRole==GameRole.Keeper);
 		
@@ -189,8 +191,8 @@ public class GameControllerTutorial : GameControllerPenalty {
 	
 	protected override void BallHitGoal() {
 
-		// Save and Gate are accepted too, so a ball that still crosses the line after a gate or
-		// keeper touch counts.
+		// A gate hit leaves TryAgain unshown, so a ball that still crosses the line after it
+		// counts.
 		if (shotResult == ShotResult.InProgress || shotResult == ShotResult.Save || 
 		    shotResult==ShotResult.Gate || shotResult == ShotResult.TryAgain) {
 
@@ -236,9 +238,9 @@ public class GameControllerTutorial : GameControllerPenalty {
 
 			shotResult = ShotResult.Save;
 			ShowShotResult();
-			// Advanced after the popup is scheduled; the next FinishTurn then sees stage 2 and
-			// leaves.
-			stage++;
+			// Only the keeper's stage advances, after the popup is scheduled; the next FinishTurn
+			// then sees stage 2 and leaves. A save of the player's shot is tried again.
+			if (stage == 1) stage++;
 		}
 
 

@@ -148,7 +148,7 @@ public class InstantVideo : MonoBehaviour
 		iTween.Stop(gameObject);
 		// iTween calls SetVisibleState by name when done, so renaming that method breaks this
 		// call.
-		iTween.MoveTo(gameObject, iTween.Hash("position", targetAnchor.transform.localPosition, "time", 1.0f, "easetype", iTween.EaseType.easeOutBack, "oncompletetarget", gameObject,"oncomplete", "SetVisibleState", "oncompleteparams", true));
+		iTween.MoveTo(gameObject, iTween.Hash("position", targetAnchor.transform.localPosition, "islocal", true, "time", 1.0f, "easetype", iTween.EaseType.easeOutBack, "oncompletetarget", gameObject,"oncomplete", "SetVisibleState", "oncompleteparams", true));
 
 		isMoving = true;
 	}
@@ -159,7 +159,7 @@ public class InstantVideo : MonoBehaviour
 
 		if (!instant) {
 			iTween.Stop(gameObject);
-			iTween.MoveTo(gameObject, iTween.Hash("position", initPos, "time", 1.0f, "easetype", iTween.EaseType.easeInBack, "oncompletetarget", gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", false));
+			iTween.MoveTo(gameObject, iTween.Hash("position", initPos, "islocal", true, "time", 1.0f, "easetype", iTween.EaseType.easeInBack, "oncompletetarget", gameObject, "oncomplete", "SetVisibleState", "oncompleteparams", false));
 			
 			isMoving = true;
 		}
@@ -218,6 +218,10 @@ public class InstantVideo : MonoBehaviour
 	/// </summary>
 	void HidePopupReward() {
 		rewardPopup.SetActive(false);
+		// The loop that is running stops first, so only one polls and leaving the menu stops it.
+		if (updateButtonCoroutine != null) {
+			StopCoroutine(updateButtonCoroutine);
+		}
         updateButtonCoroutine = StartCoroutine(UpdateButtonState(1f));
 		updateEnabled = false;
 	}

@@ -32,6 +32,9 @@ public class InstantVideoTop : InstantVideo
 	/// </summary>
 	protected override void RewardedVideoShownListener() {
 		SetHasAd(rewardedVideoReady);
+		if (updateButtonCoroutine != null) {
+			StopCoroutine(updateButtonCoroutine);
+		}
 		updateButtonCoroutine = StartCoroutine(UpdateButtonState(1f));
 	}
 }

@@ -126,7 +126,7 @@ public class Loader : MonoBehaviour
 
 	IEnumerator WaitForInterstitialCacheToClose()
 	{
-		if(!Device.IsConnected() && !Global.noAds ) yield break;
+		if(!Device.IsConnected() || Global.noAds ) yield break;
 
 		// A receive failure also sets adClosed, so a failed ad ends the wait early; otherwise it
 		// ends after 5 seconds.

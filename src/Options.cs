@@ -98,6 +98,6 @@ public class Options
 		pSoundVolume = PlayerPrefs.GetFloat("SoundVolume", 1);
 		pMusicVolume = PlayerPrefs.GetFloat("MusicVolume", 1);
 		pVibrationsEnabled =  (PlayerPrefs.GetInt("VibrationsEnabled", 0) == 1);
-		pWantsAudioConnection = (PlayerPrefs.GetInt("WantsAudio", 0) == 1);
+		pWantsAudioConnection = (PlayerPrefs.GetInt("WantsAudio", 1) == 1);
 	}	
 }

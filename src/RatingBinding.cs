@@ -32,8 +32,13 @@ public static class RatingBinding
             _RatingShow();
     }
 
+    /// <summary>
+    /// 0 in the macOS editor, where the native symbols are not linked.
+    /// </summary>
     public static int GetResult()
     {
-        return _RatingResult();
+        if (Application.platform != RuntimePlatform.OSXEditor)
+            return _RatingResult();
+        return 0;
     }
 }

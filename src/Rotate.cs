@@ -6,7 +6,7 @@ public class Rotate : MonoBehaviour
 	{
 		// Turns once around the z axis every duration seconds; a duration of zero gives an
 		// infinite step.
-		base.transform.Rotate(Vector3.forward, 6.2831855f / this.duration * Time.deltaTime);
+		base.transform.Rotate(Vector3.forward, 360f / this.duration * Time.deltaTime);
 	}
 
 	public float duration = 100f;

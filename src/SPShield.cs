@@ -150,6 +150,8 @@ public class SPShield : MonoBehaviour
     public void RestartMat()
     {
         isActive = true;
+        // The copy made at the hit is freed as the start material comes back.
+        Destroy(mr.material);
         mr.material = startMaterial;
     }
 }

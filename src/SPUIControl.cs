@@ -113,7 +113,7 @@ public class SPUIControl : MonoBehaviour
     {
         resultsPane.gameObject.SetActive( false );
         scoreLeaderboard.text = "0";
-        CancelInvoke("TimeCount");
+        StopCoroutine("TimeCount");
         Toggle(false);
     }
 

@@ -36,6 +36,8 @@ public class STouchSCamController : MonoBehaviour
             {
                 if (managedObject)
                     managedObject.SendMessage("OnTouchUp");
+                // The touch is over, so a later touch that begins on no object manages none.
+                managedObject = null;
             }
 
             if (touch.phase.Equals(TouchPhase.Moved))

@@ -40,7 +40,8 @@ public class Shooter : MonoBehaviour {
 	public void Reset() {
 		enabled = false;
 		
-		// Restores the kick speed, which StringToState may have frozen at 0.
+		// Restores the idle and kick speeds, which StringToState may have frozen at 0.
+		anim[animNames[0]].speed = 1.2f;
 		anim[animNames[1]].speed = 1.5f;
 		SetAnim(0);
 		anim.Play(currentAnimName);

@@ -30,6 +30,12 @@ namespace Game.Tests
 			Engine.Run(1);
 			Assert.Equal("Menu", Application.loadedLevelName);
 			Assert.Equal(2, PlayerPrefs.GetInt("numberLaunch"));
+
+			// With the ads switched off there is no ad to wait for.
+			AdManager200.DisableAds();
+			TestGame.Restart(prefs, "Boot");
+			Engine.Run(1);
+			Assert.Equal("Menu", Application.loadedLevelName);
 		}
 
 		/// <summary>

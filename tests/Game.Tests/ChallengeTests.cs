@@ -200,5 +200,25 @@ namespace Game.Tests
 			Shoot(dx[boosted.positionInList], boosted.positionInList == 1 ? 240 : 236);
 			Assert.Equal(2 * boosted.reward, control.Score);
 		}
+
+		[Fact]
+		public void ATouchStopsTheCarouselsCentringAndSnap()
+		{
+			TestGame.Start("Menu");
+			Engine.Run(1);
+			Assert.True(Runner.Tap("ChallengeButton"));
+			Engine.Run(1);
+			ChallengeSwipe carousel = TestGame.Find<ChallengeSwipe>();
+			// A tap on the side card starts its centring; a drag back right at once keeps the first.
+			Assert.True(Runner.Tap("OnlyTimeCard"));
+			Assert.True(Runner.Drag("OnlyTimeCard", 400, 0));
+			Engine.Run(3);
+			Assert.Equal(0f, carousel.ActualPosition);
+			// A finger held still while the carousel snaps holds it there.
+			Assert.True(Runner.Drag("OnlyTimeCard", -100, 0));
+			float held = carousel.ActualPosition;
+			Assert.True(Runner.Drag("OnlyTimeCard", 0, 0));
+			Assert.InRange(carousel.ActualPosition, held - 0.02f, held + 0.02f);
+		}
 	}
 }

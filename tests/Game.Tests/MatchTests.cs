@@ -173,8 +173,16 @@ namespace Game.Tests
 			Assert.True(Runner.Tap("PolicyClose"));
 			Engine.Run(8);
 			GameControllerTutorial control = TestGame.Find<GameControllerTutorial>();
+			// A shot the keeper saves is tried again, also when the ball then crosses the line.
+			Assert.True(WaitForSwipe(control, 2));
+			Runner.Swipe(0, 200, 0.2f);
+			Engine.Run(1.8f);
+			Assert.Contains("ShotResultPopup: [Saved]", Runner.Screen());
+			control.BallHit(GameTrigger.Type.Goal);
 			Assert.True(WaitForSwipe(control, 2));
 			Runner.Swipe(-60, 220, 0.2f);
+			Engine.Run(1.8f);
+			Assert.Contains("ShotResultPopup: [Goal!]", Runner.Screen());
 			// A dive the other way lets the ball in, and the keeper's stage starts over.
 			Dive(336, "Try again");
 			Dive(-336, "Great save!");
