@@ -34,7 +34,7 @@ public static class Device
 	
 	static void RefreshAspectRatio()
 	{
-		screenAspectRaw = Screen.width > Screen.height ? (float)Screen.width/(float)Screen.height : (float)Screen.height/(float)Screen.width;
+		screenAspectRaw = Screen.width > Screen.height ? (float)Screen.width/Screen.height : (float)Screen.height/Screen.width;
 		
 		uiRange = Screen.width > Screen.height ? screenAspectRaw : 1f/screenAspectRaw;
 		

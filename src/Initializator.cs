@@ -104,13 +104,13 @@ public class Initializator : MonoBehaviour
 	/// cover only the ball and the keeper.
 	/// </summary>
 	void ChallengeSP() {
-		GameControllerChallenge controlScript = controlObject.AddComponent<GameControllerChallenge>() as GameControllerChallenge;
+		GameControllerChallenge controlScript = controlObject.AddComponent<GameControllerChallenge>();
 
 		GameObject UIGameObject = Instantiate(uiChallengePrefab) as GameObject;
 		UIGameObject.transform.position = Vector3.zero;
 		SPUIControl UIScript = UIGameObject.GetComponent<SPUIControl>();
 
-		LevelController levelControlScript = levelObject.AddComponent<LevelController>() as LevelController;
+		LevelController levelControlScript = levelObject.AddComponent<LevelController>();
 		levelControlScript.box = box;
 		levelControlScript.shield = shield;
 		levelControlScript.can = can;
@@ -159,7 +159,7 @@ public class Initializator : MonoBehaviour
 	/// and the tutorial's finger and fade prefabs.
 	/// </summary>
 	void PenaltySP() {
-		GameControllerPenalty controlScript = controlObject.AddComponent<GameControllerPenalty>() as GameControllerPenalty;
+		GameControllerPenalty controlScript = controlObject.AddComponent<GameControllerPenalty>();
 
 		GameObject UIGameObject = Instantiate(uiPenaltyPrefab) as GameObject;
 		UIGameObject.transform.position = Vector3.zero;
@@ -197,7 +197,7 @@ public class Initializator : MonoBehaviour
 	}
 
 	void Training() {
-		GameControllerTraining controlScript = controlObject.AddComponent<GameControllerTraining>() as GameControllerTraining;
+		GameControllerTraining controlScript = controlObject.AddComponent<GameControllerTraining>();
 
 		GameObject UIGameObject = Instantiate(uiPenaltyPrefab) as GameObject;
 		UIControl UIScript = UIGameObject.GetComponent<UIControl>();
@@ -231,7 +231,7 @@ public class Initializator : MonoBehaviour
 	}
 
 	void Tutorial() {
-		GameControllerTutorial controlScript = controlObject.AddComponent<GameControllerTutorial>() as GameControllerTutorial;
+		GameControllerTutorial controlScript = controlObject.AddComponent<GameControllerTutorial>();
 
 		GameObject UIGameObject = Instantiate(uiPenaltyPrefab) as GameObject;
 		UIControl UIScript = UIGameObject.GetComponent<UIControl>();

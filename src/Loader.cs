@@ -23,7 +23,7 @@ public class Loader : MonoBehaviour
 	void Awake()
 	{
 		Global.Init();
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		// Kept alive across the scene load so the coroutine can finish waiting for the ad and the
 		// policy before letting the loaded scene activate.

@@ -50,7 +50,7 @@ public class NotificationsManager : NotificationsBase<NotificationsManager>
 		// The +7 keeps the result positive before the modulo: from Friday to Wednesday gives (3 -
 		// 5 + 7) % 7 = 5 days.
 		int days = (int)(dayOfWeek - now.DayOfWeek + 7) % 7;
-		DateTime dateTime = now.AddDays((double)days);
+		DateTime dateTime = now.AddDays(days);
 		return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, hour, 0, 0, 0, dateTime.Kind);
 	}
 

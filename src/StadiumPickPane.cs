@@ -58,8 +58,8 @@ public class StadiumPickPane : MMPane {
 		
 		for(int i=0; i < stadiumCount; i++) {
 			stadiums[i].Depaint();
-			iTween.ScaleTo(((StadiumPickBall)stadiums[i]).gameObject, iTween.Hash("scale", new Vector3(6.83549f, 6.83549f, 6.83549f), "time", 1f, "delay", 0.1f*i, "easetype", "easeOutBack"));
-			((StadiumPickBall)stadiums[i]).Invoke("RefreshLockStatus", 1.5f);
+			iTween.ScaleTo(stadiums[i].gameObject, iTween.Hash("scale", new Vector3(6.83549f, 6.83549f, 6.83549f), "time", 1f, "delay", 0.1f*i, "easetype", "easeOutBack"));
+			stadiums[i].Invoke("RefreshLockStatus", 1.5f);
 		}
 		
 		
@@ -97,7 +97,7 @@ public class StadiumPickPane : MMPane {
 		int count = 0;
 		for(int i = stadiumCount-1; i >= 0; i--) {
 			// Balls shrink last to first, 0.05s apart, starting at 0.5s.
-			iTween.ScaleTo(((StadiumPickBall)stadiums[i]).gameObject, iTween.Hash("scale", new Vector3(0f, 0f, 0f), "time", 0.5f, "delay", 0.5f + 0.05f*count, "easetype", "easeInBack"));
+			iTween.ScaleTo(stadiums[i].gameObject, iTween.Hash("scale", new Vector3(0f, 0f, 0f), "time", 0.5f, "delay", 0.5f + 0.05f*count, "easetype", "easeInBack"));
 			count++;
 			stadiums[i].Depaint();
 		}

@@ -30,7 +30,7 @@ public class TimeoutTimer : MonoBehaviour
 	{
 		this.Toggle(true);
 		// Count 1 is pure red and count 11 and above pure yellow, with 0.1 steps in between.
-		this.timerMat.color = Color.Lerp(Color.red, this.yellow, (float)(count - 1) * 0.1f);
+		this.timerMat.color = Color.Lerp(Color.red, this.yellow, (count - 1) * 0.1f);
 		this.timerTM.text = count.ToString();
 		// Scales from 1.8x down to the size that Toggle(true) just restored.
 		iTween.ScaleFrom(this.timerTM.gameObject, this.fromScale, 0.6f);
