@@ -21,14 +21,14 @@ public class ChallengeCard : MonoBehaviour
     {
         // Below 11, time and balls-and-time modes are locked. Below 22, only balls-and-time is
         // locked. From 22 on, everything is open.
-        if (Global.unlockedChallenge < 11)
+        if (Global.unlockedChallenge < Global.challengesInMode)
         {
             if (levelMode == LevelMode.OnlyTimeMode || levelMode == LevelMode.BallsAndTimeMode)
                 Lock();
             else
                 Unlock();
         }
-        else if (Global.unlockedChallenge < 22)
+        else if (Global.unlockedChallenge < 2 * Global.challengesInMode)
         {
             if (levelMode == LevelMode.BallsAndTimeMode)
                 Lock();

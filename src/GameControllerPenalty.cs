@@ -544,8 +544,8 @@ public class GameControllerPenalty : GameControllerBase
         if (matchInfo.HasPlayerWon())
         {
             AchievementsController.UnlockAchievement(TypeOfAchievement.Penalty, "Did I win?");
-            // Winning after more than five rounds means winning in tie-breaks.
-            if(matchInfo.round > 5) AchievementsController.UnlockAchievement(TypeOfAchievement.Penalty, "Hope smasher");
+            // Winning after more than roundNum rounds means winning in tie-breaks.
+            if(matchInfo.round > roundNum) AchievementsController.UnlockAchievement(TypeOfAchievement.Penalty, "Hope smasher");
         }
         else
         {

@@ -124,17 +124,17 @@ namespace MIVEFEN.Rater.Implementation
         
         public void RateHigh()
         {
-            RateAction (2);
+            RateAction ((int)RaterResult.High);
         }
         
         public void RateLow()
         {
-            RateAction (1);
+            RateAction ((int)RaterResult.Low);
         }
         
         public void RateLater()
         {
-            RateAction (0);
+            RateAction ((int)RaterResult.Later);
         }
         
         /// <summary>
@@ -146,15 +146,15 @@ namespace MIVEFEN.Rater.Implementation
         {
             switch (i)
             {
-                case 0:
+                case (int)RaterResult.Later:
                     Instance.NoAction();
 					enableCurtain(false);
                     break;
-                case 1:
+                case (int)RaterResult.Low:
                     Instance.LowAction();
                     Instance.ShowThanksWindow();
                     break;
-                case 2:
+                case (int)RaterResult.High:
                     Instance.HighAction();
                     Instance.ShowThanksWindow();
                     break;
