@@ -15,7 +15,7 @@ public class ChallengeCard : MonoBehaviour
 
     public bool isLocked;
 
-    private float time;
+    private float touchDownTime;
 
     public void Init()
     {
@@ -65,7 +65,7 @@ public class ChallengeCard : MonoBehaviour
         StopCoroutine("SetAtZero");
         control.OnTouchDown();
 
-        time = Time.time;
+        touchDownTime = Time.time;
     }
 
     private void OnTouchUp()
@@ -77,7 +77,7 @@ public class ChallengeCard : MonoBehaviour
         int index = Mathf.Abs(Mathf.RoundToInt(control.ActualPosition));
 
         // Under 0.15 s counts as a tap. Longer presses are left to the swipe's own snapping.
-        if (Time.time - time < .15f)
+        if (Time.time - touchDownTime < .15f)
         {
             if (transform.localPosition.x == 0 && !control.challengeCards[index].isLocked)
                 control.control.GoToPick(index);

@@ -15,7 +15,7 @@ public class ChallengeSwipe : MonoBehaviour
     public float ActualPosition { get { return actualPosition; } set { actualPosition = value; } }
 
     private float startPosition;
-    private float time;
+    private float touchDownTime;
 
     public void Init()
     {
@@ -39,7 +39,7 @@ public class ChallengeSwipe : MonoBehaviour
     public void OnTouchDown()
     {
         StopCoroutine("SetAtNearest");
-        time = Time.time;
+        touchDownTime = Time.time;
 
         // Negated viewport x, scaled by the card count. OnTouchDrag adds the new scaled x to get
         // the movement since the last frame. A full-screen-width drag moves the carousel by the
@@ -72,7 +72,7 @@ public class ChallengeSwipe : MonoBehaviour
     {
         // Presses over 0.15 s are swipes and snap. Shorter ones are taps, handled by
         // ChallengeCard.
-        if (Time.time - time > .15f)
+        if (Time.time - touchDownTime > .15f)
             StartCoroutine("SetAtNearest");
     }
 

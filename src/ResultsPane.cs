@@ -93,11 +93,11 @@ public class ResultsPane : MonoBehaviour
 		this.backToMenu.SetActive(false);
 	}
 
-	public void TogglePlayAgain(bool e)
+	public void TogglePlayAgain(bool on)
 	{
-		this.isPlayAgainShowing = e;
-		this.playAgain.SetActive(e);
-		this.backToMenu.SetActive(!e);
+		this.isPlayAgainShowing = on;
+		this.playAgain.SetActive(on);
+		this.backToMenu.SetActive(!on);
 	}
 
 	private IEnumerator AppearCoroutine()

@@ -62,11 +62,11 @@ public class SPUIControl : MonoBehaviour
         resultsPane.ShowResults(matchInfo, score);
     }
 
-    public void Toggle(bool e)
+    public void Toggle(bool on)
     {
-        matchStatus.gameObject.SetActive(e);
-         swipeCanvas.SetActive(e);
-         MatchStatus.SetActive(e);
+        matchStatus.gameObject.SetActive(on);
+         swipeCanvas.SetActive(on);
+         MatchStatus.SetActive(on);
     }
 
 

@@ -55,8 +55,8 @@ public class StadiumPickBall : MonoBehaviour {
 		}
 	}
 	
-	public void ToggleSelected(bool e) {
-		enabled = e;
+	public void ToggleSelected(bool on) {
+		enabled = on;
 	}
 	
 	private void Update() {

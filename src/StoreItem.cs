@@ -6,18 +6,18 @@ public class StoreItem : MonoBehaviour
 	public ShopRoller shop;
 	public int num;
 	
-	float time;
+	float touchDownTime;
 	
 	void OnTouchDown()
 	{
-		time = Time.time;
+		touchDownTime = Time.time;
 		shop.OnTouchDown();
 	}
 	
 	void OnTouchUp()
 	{
 		shop.OnTouchUp();
-		if(Time.time-time < 0.15f)
+		if(Time.time-touchDownTime < 0.15f)
 		{
 			control.PurchaseItem(num);
 		}

@@ -8,7 +8,7 @@ public class TrophySwipe : MonoBehaviour {
 	private float actualPosition = 0;
 	private float startPosition = 0;
 
-	private float time = 0;
+	private float touchDownTime = 0;
 
 	public void Init(){
 		for (int i = 0; i < trophys.Length; i++){
@@ -26,7 +26,7 @@ public class TrophySwipe : MonoBehaviour {
 		CancelInvoke("SetAtNearest");
 		// Swiping across the full screen moves trophys.Length slots.
 		startPosition = -Camera.main.ScreenToViewportPoint(Input.mousePosition).x * trophys.Length;
-		time = Time.time;
+		touchDownTime = Time.time;
 	}
 
 	void OnTouchDrag(){
@@ -56,7 +56,7 @@ public class TrophySwipe : MonoBehaviour {
 	void OnTouchUp(){
 		SetAtNearest ();
 		// A release within 0.15 s counts as a tap.
-		if (Time.time - time < 0.15f){
+		if (Time.time - touchDownTime < 0.15f){
 			control.ChampAction();
 		}
 	}

@@ -32,12 +32,12 @@ public class UIControl : MonoBehaviour
 		this.matchStatus.StartExtraRound();
 	}
 
-	public void Toggle(bool e)
+	public void Toggle(bool on)
 	{
 		// In training, the match status stays hidden even when the UI is on.
-		this.matchStatus.gameObject.SetActive(e && !this.trainingSwap.activeSelf);
-		this.menuButton.SetActive(e);
-		this.swipeCanvas.SetActive(e);
+		this.matchStatus.gameObject.SetActive(on && !this.trainingSwap.activeSelf);
+		this.menuButton.SetActive(on);
+		this.swipeCanvas.SetActive(on);
 	}
 
 	public void Reset()
