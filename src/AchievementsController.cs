@@ -116,7 +116,7 @@ public class AchievementsController : MonoBehaviour
 		bars.gameObject.SetActive(false);
 	}
 
-	public void ShowAchievementsGroup(Achievement[] array , Material mat)
+	public void ShowAchievementsGroup(Achievement[] achievements , Material mat)
 	{
 		backButtons[0].SetActive(false);
 		backButtons[1].SetActive(true);
@@ -125,10 +125,10 @@ public class AchievementsController : MonoBehaviour
 		foreach(GameObject go in icons)
 			go.SetActive(false);
 
-		foreach(Achievement ach in array)
+		foreach(Achievement ach in achievements)
 		{
-			GameObject obj = Instantiate(achievementPrefab) as GameObject;
-			AchievementPrefab ap = obj.GetComponent<AchievementPrefab>();
+			GameObject row = Instantiate(achievementPrefab) as GameObject;
+			AchievementPrefab ap = row.GetComponent<AchievementPrefab>();
 
 			ap.closeButton.SetActive(false);
 			ap.achievementName.text = ach.AchievementName;
@@ -140,15 +140,15 @@ public class AchievementsController : MonoBehaviour
 			{
 				ap.background.material = backgrounds[1];
 				// Locked rows are drawn at half alpha.
-				iTween.FadeTo(obj , 0.5f , 0.0f);
+				iTween.FadeTo(row , 0.5f , 0.0f);
 			}
 
-			obj.transform.parent = bars;
+			row.transform.parent = bars;
 			// Rows are spaced 20 units apart downward from y = 50, so the third row sits at y =
 			// 10.
-			obj.transform.localPosition = new Vector3(-45, 50-(20)*list.Count, 0);
-			list.Add(obj);
-			iTween.ScaleTo(obj,iTween.Hash("scale",new Vector3(80.0f,25.0f,1),"time",0.5f, "easetype",iTween.EaseType.linear));
+			row.transform.localPosition = new Vector3(-45, 50-(20)*list.Count, 0);
+			list.Add(row);
+			iTween.ScaleTo(row,iTween.Hash("scale",new Vector3(80.0f,25.0f,1),"time",0.5f, "easetype",iTween.EaseType.linear));
 		}
 	}
 
@@ -275,8 +275,8 @@ public class AchievementsController : MonoBehaviour
 	public static void UnlockAchievement(Achievement achievement)
 	{
 		// The notification starts at zero scale and stays hidden until StartInScene grows it.
-		GameObject lGo = Resources.Load("Prefabs/Achievement") as GameObject;
-		GameObject notification = Instantiate(lGo) as GameObject;
+		GameObject notificationPrefab = Resources.Load("Prefabs/Achievement") as GameObject;
+		GameObject notification = Instantiate(notificationPrefab) as GameObject;
 		notification.transform.parent = null;
 		// Kept through a scene change until it has shown and destroyed itself, freeing isUnlocking.
 		DontDestroyOnLoad(notification);

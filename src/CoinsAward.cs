@@ -10,19 +10,19 @@ public class CoinsAward : MonoBehaviour
 {
 	private IEnumerator StartAnimation(int numberOfCoins)
 	{
-		this.number = 0;
+		this.coinCount = 0;
 		this.points.text = "0";
 		this.points.renderer.material.SetAlpha(0f);
 		this.vault.localPosition = new Vector3(-2f, 5f, 0f);
 		// One coin is spawned per awarded point, so a large amount spawns that many objects; zero
 		// spawns none and the count stays at "0".
-		this.list = new Transform[numberOfCoins];
+		this.spawnedCoins = new Transform[numberOfCoins];
 		for (int i = 0; i < numberOfCoins; i++)
 		{
-			this.list[i] = (UnityEngine.Object.Instantiate(this.coin) as Transform);
-			this.list[i].parent = base.transform;
-			this.list[i].localPosition = new Vector3(-2f, 2f, -0.05f);
-			this.list[i].localScale = Vector3.one * 0.13f;
+			this.spawnedCoins[i] = (UnityEngine.Object.Instantiate(this.coin) as Transform);
+			this.spawnedCoins[i].parent = base.transform;
+			this.spawnedCoins[i].localPosition = new Vector3(-2f, 2f, -0.05f);
+			this.spawnedCoins[i].localScale = Vector3.one * 0.13f;
 		}
 		iTween.MoveTo(this.vault.gameObject, iTween.Hash(new object[]
 		{
@@ -49,9 +49,9 @@ public class CoinsAward : MonoBehaviour
 		}));
 		yield return new WaitForSeconds(0.25f);
 		int pts = 0;
-		for (int j = 0; j < this.list.Length; j++)
+		for (int j = 0; j < this.spawnedCoins.Length; j++)
 		{
-			iTween.MoveTo(this.list[j].gameObject, iTween.Hash(new object[]
+			iTween.MoveTo(this.spawnedCoins[j].gameObject, iTween.Hash(new object[]
 			{
 				"position",
 				new Vector3(-2f, 0f, 0f),
@@ -67,7 +67,7 @@ public class CoinsAward : MonoBehaviour
 			// The wait is 0.01s longer than the 0.2s move, so each coin reaches the vault before
 			// it is destroyed.
 			yield return new WaitForSeconds(0.21f);
-			UnityEngine.Object.Destroy(this.list[j].gameObject);
+			UnityEngine.Object.Destroy(this.spawnedCoins[j].gameObject);
 		}
 		iTween.MoveTo(this.vault.gameObject, iTween.Hash(new object[]
 		{
@@ -87,17 +87,17 @@ public class CoinsAward : MonoBehaviour
 	{
 		// Removes coins left by an earlier award that was cut short, so a new award never stacks
 		// on leftover coins.
-		if (this.list != null && this.list.Length != 0)
+		if (this.spawnedCoins != null && this.spawnedCoins.Length != 0)
 		{
-			for (int i = 0; i < this.list.Length; i++)
+			for (int i = 0; i < this.spawnedCoins.Length; i++)
 			{
-				if (this.list[i] != null)
+				if (this.spawnedCoins[i] != null)
 				{
-					UnityEngine.Object.Destroy(this.list[i].gameObject);
+					UnityEngine.Object.Destroy(this.spawnedCoins[i].gameObject);
 				}
 			}
 		}
-		this.list = null;
+		this.spawnedCoins = null;
 		this.vault.localPosition = new Vector3(-2f, 5f, 0f);
 	}
 
@@ -109,7 +109,7 @@ public class CoinsAward : MonoBehaviour
 			base.StopCoroutine(this.award);
 		}
 		this.SetupVault();
-		this.number = amount;
+		this.coinCount = amount;
 		base.gameObject.SetActive(true);
 		base.enabled = true;
 		// The amount is kept in a field because the parameterless overload may be re-run later
@@ -132,7 +132,7 @@ public class CoinsAward : MonoBehaviour
 		{
 			this.control.SetActive(true);
 		}
-		this.award = base.StartCoroutine(this.StartAnimation(this.number));
+		this.award = base.StartCoroutine(this.StartAnimation(this.coinCount));
 	}
 
 	public GameObject control;
@@ -143,9 +143,9 @@ public class CoinsAward : MonoBehaviour
 
 	public Transform vault;
 
-	private int number;
+	private int coinCount;
 
-	private Transform[] list;
+	private Transform[] spawnedCoins;
 
 	private Coroutine award;
 }

@@ -12,7 +12,7 @@ public class CreditsRoller : MonoBehaviour
 	
     private float ySpeed;
 
-	Transform t;
+	Transform cachedTransform;
 
     private Vector3 currentPos = Vector3.zero;
     private float lastMouseY;
@@ -33,8 +33,8 @@ public class CreditsRoller : MonoBehaviour
 			enabled = false;
 			// Drag speed is scaled by screen height so a swipe over the same share of the screen
 			// gives the same speed on any device.
-			normalizeVert = 10.0f / (float)Screen.height;
-            t = transform;
+			normalizeVert = 10.0f / Screen.height;
+            cachedTransform = transform;
 
 			isInitialized = true;
 		}
@@ -45,7 +45,7 @@ public class CreditsRoller : MonoBehaviour
 		if(!isInitialized) Init();
 		ySpeed = 0f;
 		currentPos = Vector3.zero;
-		t.localPosition = currentPos;
+		cachedTransform.localPosition = currentPos;
 		enabled = false;
 		isHeld = false;
 
@@ -110,6 +110,6 @@ public class CreditsRoller : MonoBehaviour
             }
         }
 
-        t.localPosition = currentPos;
+        cachedTransform.localPosition = currentPos;
     }
 }

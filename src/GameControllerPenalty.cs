@@ -703,11 +703,11 @@ public class GameControllerPenalty : GameControllerBase
 
         cams.ShooterCamPlay(1);
         lastShotInfo = shotInfo;
-        bool aimingAt = false;
+        bool slowedDown = false;
 
         // The delay lines up ball.Fire with the shooter's kick animation.
         Invoke("ShootAfterDelay", 1.1133333f);
-        shooter.PlayKick(aimingAt);
+        shooter.PlayKick(slowedDown);
 
         
         // Swiping stays on only for a keeper, who may dive while the kick plays.

@@ -179,8 +179,8 @@ public class GameControllerTutorial : GameControllerPenalty {
 			Stage2();
 		}else {
 			// Only players with two or more launches get the achievement.
-			int n = PlayerPrefs.GetInt("numberLaunch",0);
-			if(n>=2) AchievementsController.UnlockAchievement(TypeOfAchievement.Penalty,"Freshman");
+			int launchCount = PlayerPrefs.GetInt("numberLaunch",0);
+			if(launchCount>=2) AchievementsController.UnlockAchievement(TypeOfAchievement.Penalty,"Freshman");
 			BackToMenu ();
 		}
 	}

@@ -96,7 +96,7 @@ public class Keeper : MonoBehaviour
 			transform.position.z
 			);
 
-		Vector3 curveStartPos = initialPos;
+		Vector3 pathEndPos = initialPos;
 		float tweenTime = 0f;
 
 		// Divides the tween delay and time, so the path plays faster. With time 1.5 and cut 0.2:
@@ -160,10 +160,10 @@ public class Keeper : MonoBehaviour
 			shotPos.y -= 0.2f;
 			shotPos.x *= 2f;
 
-			curveStartPos.x = (shotPos.x - initialPos.x) * 1.6f + initialPos.x;
+			pathEndPos.x = (shotPos.x - initialPos.x) * 1.6f + initialPos.x;
 			
 			path[1] = shotPos;
-			path[2] = curveStartPos;
+			path[2] = pathEndPos;
 			iTween.MoveTo(gameObject, iTween.Hash("path", path, "delay", animDelay/magicSpeed, "time", (tweenTime - animCutTime)/magicSpeed, "easetype", iTween.EaseType.easeInOutSine));
 			anim[currentAnimName].speed = 1.2f;
 		}

@@ -3,12 +3,12 @@ using UnityEngine;
 public class MMAudio : MonoBehaviour
 {
 	public AudioSource bgm; 
-	private float initialVolumes;
+	private float initialVolume;
 
 	void Awake()
 	{
 		// The inspector volume is kept as the maximum, and the music option scales it.
-		initialVolumes = bgm.volume;
+		initialVolume = bgm.volume;
 	}
 	// Use this for initialization
 	void Start () 
@@ -25,6 +25,6 @@ public class MMAudio : MonoBehaviour
 
 	void ChangeVolume(float newVolume)
 	{
-		bgm.volume = initialVolumes * newVolume;
+		bgm.volume = initialVolume * newVolume;
 	}
 }

@@ -70,8 +70,8 @@ public class MatchInfo
 	public static MatchInfo DebugMatch()
 	{
 		Global.Init();
-		int player = Global.lastPlayedNationNum;
-		return new MatchInfo(GameMode.PenaltySP, Global.nations[player], Global.nations[(player + 1) % Global.nations.Length], 0);
+		int playerNationNum = Global.lastPlayedNationNum;
+		return new MatchInfo(GameMode.PenaltySP, Global.nations[playerNationNum], Global.nations[(playerNationNum + 1) % Global.nations.Length], 0);
 	}
 
 	/// <summary>

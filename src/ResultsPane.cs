@@ -103,17 +103,17 @@ public class ResultsPane : MonoBehaviour
 	private IEnumerator AppearCoroutine()
 	{
 		Vector3 amount = UnityEngine.Random.onUnitSphere * 0.01f;
-		foreach (GameObject go in this.labelsToFadeIn)
+		foreach (GameObject label in this.labelsToFadeIn)
 		{
-			go.renderer.enabled = false;
+			label.renderer.enabled = false;
 		}
 		// 1.15s matches the bar animations, which end at 1.1s delay plus 0.5s time for the last
 		// parts.
 		yield return new WaitForSeconds(1.15f);
-		foreach (GameObject go2 in this.labelsToFadeIn)
+		foreach (GameObject label in this.labelsToFadeIn)
 		{
-			go2.renderer.enabled = true;
-			iTween.ShakeScale(go2, amount, 0.5f);
+			label.renderer.enabled = true;
+			iTween.ShakeScale(label, amount, 0.5f);
 			yield return new WaitForSeconds(0.01f);
 		}
 		this.TogglePlayAgain(this.isPlayAgainShowing);

@@ -42,13 +42,13 @@ public class SPChallengePopup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Balls mode: the balls left for copper (a to b), silver (c to d) and gold (e to f).
+	/// Balls mode: the range of balls left for copper, silver and gold.
 	/// </summary>
-	public void SetBias(int a, int b, int c, int d, int e, int f)
+	public void SetBias(int copperMin, int copperMax, int silverMin, int silverMax, int goldMin, int goldMax)
 	{
-		copperGoal.text = string.Format("Copper: {0}-{1} balls left", a, b);
-		silverGoal.text = string.Format("Silver: {0}-{1} balls left", c, d);
-		goldGoal.text = string.Format("Gold: {0}-{1} balls left", e, f);
+		copperGoal.text = string.Format("Copper: {0}-{1} balls left", copperMin, copperMax);
+		silverGoal.text = string.Format("Silver: {0}-{1} balls left", silverMin, silverMax);
+		goldGoal.text = string.Format("Gold: {0}-{1} balls left", goldMin, goldMax);
 	}
 
 	public void StartAction()

@@ -141,9 +141,9 @@ public class SPShield : MonoBehaviour
         ) );
     }
 
-    void RemoveText(GameObject temp)
+    void RemoveText(GameObject popup)
     {
-        Destroy(temp);
+        Destroy(popup);
     }
 
 

@@ -281,18 +281,18 @@ public class SPUIControl : MonoBehaviour
     /// <summary>
     /// 0, 1 and 2 pick trophyMats entries. Any other value hides the trophy.
     /// </summary>
-    public void ShowTrophy(int num)
+    public void ShowTrophy(int medal)
     {
         trophy.SetActive(true);
-        if(num == 0) // Bronze
+        if(medal == 0) // Bronze
         {
             trophy.renderer.material = trophyMats[0];
         }
-        else if(num == 1) // Silver
+        else if(medal == 1) // Silver
         {
             trophy.renderer.material = trophyMats[1];
         }
-        else if(num == 2) // Gold
+        else if(medal == 2) // Gold
         {
             trophy.renderer.material = trophyMats[2];
         }

@@ -37,10 +37,10 @@ public class ShadowController : MonoBehaviour {
 	}
 	
 	void Update() {
-		Vector3 goalPos;
+		Vector3 objectPos;
 		for (int i = 0; i < shadowNum; i++) {
-			goalPos = shadowedObjects[i].position;
-			shadows[i].position = new Vector3(goalPos.x, floorY, goalPos.z);
+			objectPos = shadowedObjects[i].position;
+			shadows[i].position = new Vector3(objectPos.x, floorY, objectPos.z);
 		}
 	}
 	
@@ -55,9 +55,9 @@ public class ShadowController : MonoBehaviour {
 		
 		shadowedObjects.Add(tf);
 		
-		Transform go = Instantiate(largeShadow ? playerShadow : ballShadow) as Transform;
-		go.parent = transform;
-		shadows.Add(go);
+		Transform shadow = Instantiate(largeShadow ? playerShadow : ballShadow) as Transform;
+		shadow.parent = transform;
+		shadows.Add(shadow);
 		
 		shadowNum = shadowedObjects.Count;
 		enabled = true;

@@ -5,10 +5,10 @@ public class SwipeController : MonoBehaviour
 	private void Awake()
 	{
 		Vector3 position = base.transform.position;
-		float num = (float)Screen.width * 0.05f;
-		float num2 = (float)Screen.height * 0.05f;
+		float deadZoneByWidth = Screen.width * 0.05f;
+		float deadZoneByHeight = Screen.height * 0.05f;
 		// The dead zone is 5% of the smaller screen side, e.g. 1280x720 gives 36 pixels.
-		this.inputDeadZone = ((num <= num2) ? num : num2);
+		this.inputDeadZone = ((deadZoneByWidth <= deadZoneByHeight) ? deadZoneByWidth : deadZoneByHeight);
 		GameObject line = new GameObject("Line");
 		line.transform.position = position;
 		line.transform.parent = base.transform;
@@ -22,7 +22,7 @@ public class SwipeController : MonoBehaviour
 		base.enabled = true;
 		this.valid = true;
 		this.startTime = Time.time;
-		this.startPos = (Vector2)Input.mousePosition;
+		this.startPos = Input.mousePosition;
 		// A swipe held past timeLimit is ended by Invalidate as if the finger had lifted.
 		base.Invoke("Invalidate", this.timeLimit);
 		this.control.SwipeStarted();
@@ -42,23 +42,23 @@ public class SwipeController : MonoBehaviour
 		{
 			this.valid = false;
 			base.CancelInvoke("Invalidate");
-			float num = Time.time - this.startTime;
-			Vector2 vector = (Vector2)Input.mousePosition - this.startPos;
-			if (Mathf.Abs(vector.x) >= this.inputDeadZone || Mathf.Abs(vector.y) >= this.inputDeadZone)
+			float duration = Time.time - this.startTime;
+			Vector2 swipe = (Vector2)Input.mousePosition - this.startPos;
+			if (Mathf.Abs(swipe.x) >= this.inputDeadZone || Mathf.Abs(swipe.y) >= this.inputDeadZone)
 			{
-				vector = this.NormalizeSwipe(vector);
-				if (num < 0.1f)
+				swipe = this.NormalizeSwipe(swipe);
+				if (duration < 0.1f)
 				{
-					num = 0.1f;
+					duration = 0.1f;
 				}
-				else if (num > this.timeLimit)
+				else if (duration > this.timeLimit)
 				{
-					num = this.timeLimit;
+					duration = this.timeLimit;
 				}
 				// Duration is clamped to 0.1..0.5s and then doubled, so the controller gets
 				// 0.2..1.0.
-				num *= 2f;
-				this.control.Swipe(vector, num);
+				duration *= 2f;
+				this.control.Swipe(swipe, duration);
 			}
 			else
 			{
@@ -69,12 +69,12 @@ public class SwipeController : MonoBehaviour
 
 	private Vector2 NormalizeSwipe(Vector2 swipe)
 	{
-		swipe.x /= (float)Screen.width;
+		swipe.x /= Screen.width;
 		// Example: a swipe of half the screen width or more gives x = ±250; y runs from -60 to 240
 		// for -10%..40% of the height.
 		swipe.x = Mathf.Clamp(swipe.x, -0.5f, 0.5f);
 		swipe.x *= 500f;
-		swipe.y /= (float)Screen.height;
+		swipe.y /= Screen.height;
 		swipe.y = Mathf.Clamp(swipe.y, -0.1f, 0.4f);
 		swipe.y *= 600f;
 		return swipe;

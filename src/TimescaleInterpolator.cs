@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TimescaleInterpolator : MonoBehaviour
 {
-	private float currentFrame;
+	private float currentAngle;
 	private bool isInterpolating;
 	private void Awake()
 	{
@@ -11,15 +11,14 @@ public class TimescaleInterpolator : MonoBehaviour
 
 	public static TimescaleInterpolator Create()
 	{
-		var obj = new GameObject("_TimescaleInterpolator");
-		return obj.AddComponent<TimescaleInterpolator>();
+		return new GameObject("_TimescaleInterpolator").AddComponent<TimescaleInterpolator>();
 	}
 
 	public void BringTimescaleToNormal()
 	{
 		this.enabled = true;
 		isInterpolating = true;
-		currentFrame = 10;
+		currentAngle = 10;
 	}
 
 	public void Stop()
@@ -43,9 +42,9 @@ public class TimescaleInterpolator : MonoBehaviour
 
 	private void Update()
 	{
-		var frame = Mathf.Tan(Mathf.Deg2Rad * (currentFrame += 0.8f));
-		var currTimeScale = frame * frame * frame;
-		if(currentFrame >= 45f || currTimeScale >= 1f)
+		var tangent = Mathf.Tan(Mathf.Deg2Rad * (currentAngle += 0.8f));
+		var currTimeScale = tangent * tangent * tangent;
+		if(currentAngle >= 45f || currTimeScale >= 1f)
 		{
 			currTimeScale = 1;
 			Stop();

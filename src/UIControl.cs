@@ -47,9 +47,9 @@ public class UIControl : MonoBehaviour
 		this.Toggle(false);
 	}
 
-	public void ShowSlider(string text, float t, float d)
+	public void ShowSlider(string text, float time, float delay)
 	{
-		this.slider.Slide(text, t, d);
+		this.slider.Slide(text, time, delay);
 	}
 
 	public void ToggleLoading(bool on)

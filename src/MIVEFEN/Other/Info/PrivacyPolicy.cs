@@ -262,15 +262,15 @@ namespace MIVEFEN.Other.Info
 
                 Canvas.ForceUpdateCanvases();
 
-                Vector2 temp = contentRect.anchoredPosition;
+                Vector2 contentPos = contentRect.anchoredPosition;
 
                 // The content moves back by half of each paragraph plus a 20-unit gap so the
                 // visible text stays put. For example, heights 100 and 60 give 50 + 20 + 30 = 100.
-                temp.y -= (sizes[currentMax] / 2 + (20 + sizes[currentMin] / 2));
+                contentPos.y -= (sizes[currentMax] / 2 + (20 + sizes[currentMin] / 2));
 
                 currentMin++;
 
-                contentRect.anchoredPosition = temp;
+                contentRect.anchoredPosition = contentPos;
                 stoppableScroll.StopDrag();
             }
             // Floored on both sides, so a fractional position at the upper edge still counts.
@@ -284,13 +284,13 @@ namespace MIVEFEN.Other.Info
 
                 Canvas.ForceUpdateCanvases();
 
-                Vector2 temp = contentRect.anchoredPosition;
+                Vector2 contentPos = contentRect.anchoredPosition;
 
-                temp.y += (sizes[currentMax] / 2 + (20 + sizes[currentMin] / 2));
+                contentPos.y += (sizes[currentMax] / 2 + (20 + sizes[currentMin] / 2));
 
                 currentMax--;
 
-                contentRect.anchoredPosition = temp;
+                contentRect.anchoredPosition = contentPos;
 
                 stoppableScroll.StopDrag();
             }

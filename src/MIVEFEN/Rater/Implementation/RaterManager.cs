@@ -27,8 +27,8 @@ namespace MIVEFEN.Rater.Implementation
 		/// </summary>
 		private BoxCollider curtainCollider {
 			get {
-				var doorsGo = GameObject.Find("Curtain");
-				return doorsGo == null ? null : doorsGo.GetComponent<BoxCollider>();
+				var curtainObject = GameObject.Find("Curtain");
+				return curtainObject == null ? null : curtainObject.GetComponent<BoxCollider>();
 			}
 		}
 
@@ -142,9 +142,9 @@ namespace MIVEFEN.Rater.Implementation
         /// is released here only for "later". After a low or high rating it stays on until
         /// HideThanksWindow.
         /// </summary>
-        public void RateAction(int i)
+        public void RateAction(int rating)
         {
-            switch (i)
+            switch (rating)
             {
                 case (int)RaterResult.Later:
                     Instance.NoAction();
